@@ -49,11 +49,16 @@ public class CustomList<T>
 	#region Methods
 
     /// <summary>
-    /// Always returns true regardless of contents.
+    /// Whether the value is in the list, compared with Equals as Add does.
     /// </summary>
     public bool IsThere(T value)
     {
-        return true;
+        for (Node<T> traveller = root; traveller != null; traveller = traveller.next)
+        {
+            if (traveller.value.Equals(value))
+                return true;
+        }
+        return false;
     }
 
     //add value to the list

@@ -35,8 +35,7 @@ public class SaveLoad {
 	}
 
 	/// <summary>
-	/// A missing file is created with empty options, so the first call always returns a blank
-	/// SaveData.
+	/// A missing file is created at filePath with empty options, and a blank SaveData returned.
 	/// </summary>
 	public static SaveData Load(string filePath)
 	{
@@ -54,7 +53,7 @@ public class SaveLoad {
 		}
 		else
 		{
-			Save (data);
+			Save (filePath, data);
 		}
 
 		return data;

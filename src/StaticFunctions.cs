@@ -14,7 +14,7 @@ public static class StaticFunctions
 	/// <summary>
 	/// Converts a direction vector to angle in degrees
 	/// </summary>
-	public static float DirVectorToAngle(Vector3 vector)
+	public static float DirVectorToAngle(this Vector3 vector)
 	{
 		// Vector3.Angle gives 0 to 180 from forward; mirroring negative x gives 0 to 360, e.g.
 		// (-1,0,0) gives 270.
@@ -103,11 +103,10 @@ public static class StaticFunctions
 		if (number < 1000)
 			return false;
 
-		int thousands = number / 1000;
-		// These are not digit values; e.g. 1111 gives 1, 110, 1001 and 110.
-		int hundreds = (number / 100) - thousands;
-		int dozens = (number / 10) - hundreds;
-		int units = number - dozens;
+		int thousands = number / 1000 % 10;
+		int hundreds = number / 100 % 10;
+		int dozens = number / 10 % 10;
+		int units = number % 10;
 		if (thousands == hundreds && hundreds == dozens && dozens == units)
 			return false;
 

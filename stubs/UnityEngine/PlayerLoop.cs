@@ -144,10 +144,15 @@ namespace UnityEngine
 					foreach (Component c in cam.gameObject.components.ToArray())
 						if (c is MonoBehaviour mb && mb.isActiveAndEnabled)
 							Call(mb, "OnRenderImage", null, null);
+			Flush();
+			heldBefore = held;
+		}
+
+		static void Flush()
+		{
 			foreach (Object o in pendingDestroy.ToArray())
 				DestroyNow(o);
 			pendingDestroy.Clear();
-			heldBefore = held;
 		}
 
 		static Behaviour[] Snapshot() { return behaviours.ToArray(); }
@@ -389,6 +394,8 @@ namespace UnityEngine
 			foreach (Behaviour b in Snapshot())
 				if (notify && b is MonoBehaviour && !b.destroyed && b.gameObject.activeInHierarchy)
 					Call(b, "OnLevelWasLoaded", Application.loadedLevel);
+			// What the new level's scripts destroyed on waking is gone before its first frame.
+			Flush();
 		}
 
 		internal static AsyncOperation LoadLevelAsync(string name)

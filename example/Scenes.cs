@@ -3,6 +3,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using RAIN.Core;
+using RAIN.Navigation.Waypoints;
 
 public static class Scenes
 {
@@ -129,6 +131,7 @@ public static class Scenes
 		Box("WallNorth", null, new Vector3(0, 2, 120.5f), new Vector3(60, 4, 1));
 		MainGameObject();
 		Player();
+		RainEnemyWorld();
 	}
 
 	static void MainGameObject()
@@ -197,5 +200,35 @@ public static class Scenes
 
 		GameObject torch = Make("Torch", camera.transform, new Vector3(0.3f, -0.2f, 0.2f), typeof(Light), typeof(TorchScript));
 		player.GetComponent<PlayerScript>().Torch = torch;
+	}
+
+	// The RAIN enemy on the east and west sides, its waypoints behind walls, and the crouching box
+
+	static void RainEnemyWorld()
+	{
+		// Walls close both sides off, so no waypoint is in sight from the middle or the north.
+		foreach (float side in new[] { 1f, -1f })
+		{
+			Box(side > 0 ? "RainWallEast" : "RainWallWest", null, new Vector3(12.5f * side, 2, 20), new Vector3(1, 4, 80));
+			Box(side > 0 ? "RainWallNorthEast" : "RainWallNorthWest", null, new Vector3(21 * side, 2, 59.5f), new Vector3(16, 4, 1));
+		}
+		// A ring of four with a spur at its north-east corner.
+		WaypointSet set = Make("WaypointRig", null, typeof(WaypointRig), typeof(AISetWaypointRig)).GetComponent<WaypointRig>().WaypointSet;
+		foreach (Vector3 point in new[] { new Vector3(20, 0, -10), new Vector3(20, 0, 30), new Vector3(-20, 0, 30), new Vector3(-20, 0, -10), new Vector3(26, 0, 50) })
+			set.AddWaypoint(point);
+		for (int i = 0; i < 4; i++)
+			set.AddConnection(i, (i + 1) % 4);
+		set.AddConnection(1, 4);
+
+		GameObject enemy = Make("Enemy(RAIN)", null, new Vector3(26, 2.75f, 50), typeof(Rigidbody), typeof(AIEnemyBehaviour));
+		AIEnemyBehaviour behaviour = enemy.GetComponent<AIEnemyBehaviour>();
+		behaviour.creature = Make("Creature", enemy.transform, typeof(Animator), typeof(MeshRenderer));
+		behaviour.aiRig = Make("AI", enemy.transform, typeof(AIRig), typeof(RainActionRunner));
+		foreach (AudioMovableScript.AudioSourceEnum sound in new[] { AudioMovableScript.AudioSourceEnum.EnemyFeet, AudioMovableScript.AudioSourceEnum.EnemyGeneral, AudioMovableScript.AudioSourceEnum.EnemyHandItem })
+			Make(sound.ToString(), enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = sound;
+
+		GameObject box = Box("CrouchingBox", null, new Vector3(-6.5f, 1.1f, -2), new Vector3(3, 2, 4));
+		box.GetComponent<BoxCollider>().isTrigger = true;
+		box.AddComponent<CrouchingBoxScript>();
 	}
 }

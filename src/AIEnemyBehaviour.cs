@@ -100,6 +100,23 @@ public class AIEnemyBehaviour : MonoBehaviour
 		}
 	}
 	
+	void Awake ()
+	{
+		_aiRig = aiRig.GetComponent<AIRig>();
+		_animator = creature.GetComponent<Animator>();
+		// Child order: feet, general, hand item.
+		AudioMovableScript[] sources = GetComponentsInChildren<AudioMovableScript>();
+		_audioSourceFeet = sources[0];
+		_audioSourceEnemyGeneral = sources[1];
+		_audioSourceEnemyHandItem = sources[2];
+		_playerEffects = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerEffects>();
+	}
+
+	void Start ()
+	{
+		_aiEnemySpawnSystem.Init(this);
+	}
+
 	//Runs at Update
 	void Update ()
 	{

@@ -129,6 +129,7 @@ public static class Scenes
 		Box("WallNorth", null, new Vector3(0, 2, 120.5f), new Vector3(60, 4, 1));
 		MainGameObject();
 		Player();
+		MagneticFieldWorld();
 	}
 
 	static void MainGameObject()
@@ -197,5 +198,19 @@ public static class Scenes
 
 		GameObject torch = Make("Torch", camera.transform, new Vector3(0.3f, -0.2f, 0.2f), typeof(Light), typeof(TorchScript));
 		player.GetComponent<PlayerScript>().Torch = torch;
+	}
+
+	// Effects at rest as the inspector leaves them, and a magnetic field across the walking line
+	static void MagneticFieldWorld()
+	{
+		GameObject camera = PlayerLoop.Find("Player/Camera");
+		camera.GetComponent<MotionBlur>().blurAmount = 0f;
+		foreach (ScreenOverlayCS overlay in camera.GetComponents<ScreenOverlayCS>())
+			overlay.intensity = 0f;
+		GameObject field = Box("MagneticField", null, new Vector3(0, 1.5f, 12), new Vector3(6, 3, 4));
+		field.tag = "MagneticField";
+		field.AddComponent<MeshRenderer>();
+		field.AddComponent<MagneticField>();
+		field.GetComponent<BoxCollider>().isTrigger = true;
 	}
 }

@@ -41,9 +41,9 @@ public class PresenceDamageEffect
 				_presenceDeltaMod -= 2;
 			}
 			
-			// Far must differ from close. With far 12 and close 4, distance 0 gives 1, distance 4
-			// gives 0.5, and 8 or more gives 0.
-			_presenceDelta = Mathf.Clamp01((distanceFromEnemyFar - distanceFromEnemyClose - _distanceFromEnemy) / (distanceFromEnemyFar - distanceFromEnemyClose));
+			// Far must differ from close. With far 12 and close 4, distance 4 or less gives 1,
+			// distance 8 gives 0.5, and 12 gives 0.
+			_presenceDelta = Mathf.Clamp01((distanceFromEnemyFar - _distanceFromEnemy) / (distanceFromEnemyFar - distanceFromEnemyClose));
 			return _presenceDelta;
 		}
 		return 0f;

@@ -132,6 +132,7 @@ public static class Scenes
 		MainGameObject();
 		Player();
 		RainEnemyWorld();
+		MagneticFieldWorld();
 	}
 
 	static void MainGameObject()
@@ -230,5 +231,19 @@ public static class Scenes
 		GameObject box = Box("CrouchingBox", null, new Vector3(-6.5f, 1.1f, -2), new Vector3(3, 2, 4));
 		box.GetComponent<BoxCollider>().isTrigger = true;
 		box.AddComponent<CrouchingBoxScript>();
+	}
+
+	// Effects at rest as the inspector leaves them, and a magnetic field across the walking line
+	static void MagneticFieldWorld()
+	{
+		GameObject camera = PlayerLoop.Find("Player/Camera");
+		camera.GetComponent<MotionBlur>().blurAmount = 0f;
+		foreach (ScreenOverlayCS overlay in camera.GetComponents<ScreenOverlayCS>())
+			overlay.intensity = 0f;
+		GameObject field = Box("MagneticField", null, new Vector3(0, 1.5f, 12), new Vector3(6, 3, 4));
+		field.tag = "MagneticField";
+		field.AddComponent<MeshRenderer>();
+		field.AddComponent<MagneticField>();
+		field.GetComponent<BoxCollider>().isTrigger = true;
 	}
 }

@@ -84,7 +84,8 @@ public class ScreenPrinter
 			// A value may carry what it is compared by after a '|'. Poses and visibility print on
 			// change; texts, lights and effects also when new.
 			bool known = _last.TryGetValue(entry.Key, out string before);
-			if (known ? Compared(before) != Compared(entry.Value) : !entry.Key.EndsWith(" @") && !entry.Key.EndsWith(" is"))
+			// A new object prints its visibility only when active with its renderer off.
+			if (known ? Compared(before) != Compared(entry.Value) : !entry.Key.EndsWith(" @") && (!entry.Key.EndsWith(" is") || entry.Value == "hidden" && PlayerLoop.Find(entry.Key.Substring(0, entry.Key.Length - 3))?.activeInHierarchy == true))
 				Console.WriteLine(entry.Key + " " + entry.Value.Split('|')[0]);
 		}
 		foreach (var (source, clip) in PlayerLoop.TakePlayed())
@@ -112,6 +113,8 @@ public class ScreenPrinter
 			Graphic graphic = go.GetComponent<Graphic>();
 			bool shown = go.activeInHierarchy && (renderer == null || renderer.enabled) && (graphic == null || graphic.enabled);
 			s[path + " is"] = shown ? (graphic != null && !(graphic is Text) ? "shown alpha " + F(graphic.color.a) : "shown") : "hidden";
+			if (shown && renderer != null && go.GetComponent<PickUpAbleObject>() != null && renderer.material.GetColor("_MKGlowColor") != Color.black)
+				s[path + " is"] = "shown glowing";
 			if (!go.activeInHierarchy)
 				continue;
 			if (go.GetComponent<Text>() != null)

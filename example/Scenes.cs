@@ -129,6 +129,7 @@ public static class Scenes
 		Box("WallNorth", null, new Vector3(0, 2, 120.5f), new Vector3(60, 4, 1));
 		MainGameObject();
 		Player();
+		ItemsWorld();
 	}
 
 	static void MainGameObject()
@@ -153,7 +154,7 @@ public static class Scenes
 		Label("LogTextArea", scroll.transform);
 		GameObject left = Make("LeftPanel", logPanel.transform, typeof(RectTransform));
 		for (int i = 1; i <= 7; i++)
-			LabelledButton("LogButton" + i, left.transform, "");
+			LabelledButton("LogButton" + i, left.transform, "").interactable = false;
 		Make("Scrollbar", left.transform, typeof(RectTransform), typeof(Scrollbar));
 		logs.SetActive(false);
 		game.UICanvas = logs;
@@ -197,5 +198,53 @@ public static class Scenes
 
 		GameObject torch = Make("Torch", camera.transform, new Vector3(0.3f, -0.2f, 0.2f), typeof(Light), typeof(TorchScript));
 		player.GetComponent<PlayerScript>().Torch = torch;
+	}
+
+	// Torch settings, pickups along z 16..40, logs, a UV decal, a notice text and the spare batteries.
+	static void ItemsWorld()
+	{
+		GameObject Pickup(string name, string tag, string id, Vector3 position)
+		{
+			GameObject go = Make(name, null, position, typeof(MeshRenderer), typeof(SphereCollider), typeof(PickUpAbleObject), typeof(AudioImmovableScript));
+			go.tag = tag;
+			go.GetComponent<SphereCollider>().isTrigger = true;
+			go.GetComponent<SphereCollider>().radius = 2f;
+			go.GetComponent<Renderer>().material.SetColor("_MKGlowColor", Color.yellow);
+			go.GetComponent<PickUpAbleObject>().PUAO_ID = id;
+			go.GetComponent<AudioImmovableScript>().audioClips = new[] { Resources.Load<AudioClip>("[ AUDIO ]/SFX/Items/PickUp") };
+			return go;
+		}
+
+		TorchScript torch = PlayerLoop.Find("Player/Camera/Torch").GetComponent<TorchScript>();
+		torch.uvTorchClass.enabled = true;
+		torch.uvTorchClass.range = 6;
+		torch.uvTorchClass.spotAngle = 30;
+		torch.torchAttackClass.range = 15;
+		torch.torchAttackClass.spotAngle = 70;
+		torch.torchAttackClass.intensity = 1;
+
+		Make("UVDecal", null, new Vector3(3, 1.5f, 17), typeof(MeshRenderer), typeof(UVDecal));
+		Pickup("Battery1", "PickupableObject", "battery", new Vector3(-0.5f, 1.5f, 20));
+		Pickup("Battery2", "PickupableObject", "battery", new Vector3(0.5f, 1.5f, 20));
+		Pickup("Antidote", "PickupableObject", "antidote", new Vector3(-0.5f, 1.5f, 25));
+		Pickup("Propranolol", "PickupableObject", "propranolol", new Vector3(0, 1.5f, 25));
+		Pickup("Adrenaline", "PickupableObject", "adrenaline", new Vector3(0.5f, 1.5f, 25));
+		Pickup("Objective1", "PickupableObject", "objective", new Vector3(-0.5f, 1.5f, 30));
+		Pickup("Objective2", "PickupableObject", "objective", new Vector3(0.5f, 1.5f, 30));
+		for (int i = 1; i <= 9; i++)
+		{
+			GameObject log = Pickup("Log [log0" + i + "]", "Log", "", new Vector3(-1 + i * 0.2f, 1.5f, 35));
+			log.AddComponent<LogObject>().logTextObject = Resources.Load<TextAsset>("[ LOGS ]/log0" + i);
+		}
+		GameObject notice = Make("Notice", null, new Vector3(0, 1.5f, 40), typeof(MeshRenderer), typeof(TextMesh), typeof(TextScript));
+		notice.GetComponent<Renderer>().enabled = false;
+
+		for (int i = 1; i <= 4; i++)
+			Pickup("SpareBattery" + i, "Battery", "battery", new Vector3(-3, 1, 16 + i * 5));
+		for (int i = 1; i <= 2; i++)
+			Pickup("EnergyCell" + i, "EnergyCell", "battery", new Vector3(3, 1, 21 + i * 5));
+		SpawnBatteriesScript spawn = Make("SpawnBatteries", null, typeof(SpawnBatteriesScript)).GetComponent<SpawnBatteriesScript>();
+		spawn.howManyBatteriesSpawn = 1;
+		spawn.howManyEnergyCellsSpawn = 1;
 	}
 }

@@ -86,5 +86,6 @@ public class PickUpAbleObject : MonoBehaviour {
 
 	public void PlaySound()
 	{
+		pickedUp = true;
 	}
 }

@@ -243,6 +243,8 @@ public class TorchScript : MonoBehaviour
     {
         if (torchClass.hasPlayer == true)
         {
+            torchAttackClass.isActive = playerScript.pressedRMB;
+
             if (_spotlightTorch.enabled == false && torchClass.isOn == true)
             {
                 _spotlightTorch.enabled = true;

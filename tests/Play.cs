@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Loads a level as the example builds it, on a fresh engine, with options in a temporary file.</summary>
 public static class Play
 {
-	public static readonly string OptionsFile = Path.Combine(Path.GetTempPath(), "game-tests-options.phn");
+	public static readonly string OptionsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId + ".phn");
 
 	public static void Load(string level)
 	{

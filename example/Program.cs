@@ -38,7 +38,7 @@ public static class Program
 			if (target == null)
 				Console.WriteLine("no object " + words[1]);
 			else if (words.Length > 3)
-				target.SendMessage(words[2], int.TryParse(words[3], out int number) ? (object)number : words[3].Replace('_', ' '));
+				target.SendMessage(words[2], int.TryParse(words[3], out int number) ? number : bool.TryParse(words[3], out bool flag) ? flag : (object)words[3].Replace('_', ' '));
 			else
 				target.SendMessage(words[2]);
 			PlayerLoop.Step();
@@ -73,7 +73,8 @@ public class ScreenPrinter
 	public void Print()
 	{
 		Console.WriteLine("frame " + PlayerLoop.frameCount);
-		if (PlayerLoop.loadedLevel != _level)
+		bool sameLevel = PlayerLoop.loadedLevel == _level;
+		if (!sameLevel)
 		{
 			_level = PlayerLoop.loadedLevel;
 			Console.WriteLine("level " + _level);
@@ -87,6 +88,9 @@ public class ScreenPrinter
 			if (known ? Compared(before) != Compared(entry.Value) : !entry.Key.EndsWith(" @") && !entry.Key.EndsWith(" is"))
 				Console.WriteLine(entry.Key + " " + entry.Value.Split('|')[0]);
 		}
+		foreach (string key in _last.Keys)
+			if (sameLevel && key.EndsWith(" is") && !now.ContainsKey(key))
+				Console.WriteLine(key.Substring(0, key.Length - 3) + " destroyed");
 		foreach (var (source, clip) in PlayerLoop.TakePlayed())
 			if (source != null)
 				Console.WriteLine(PlayerLoop.PathOf(source.gameObject) + " plays " + clip);

@@ -2,6 +2,8 @@
 // an inspector would set them; the engine runs Awake after the builder returns.
 using System;
 using UnityEngine;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -129,6 +131,124 @@ public static class Scenes
 		Box("WallNorth", null, new Vector3(0, 2, 120.5f), new Vector3(60, 4, 1));
 		MainGameObject();
 		Player();
+		WorldObjects();
+	}
+
+	// Issue 7's world along the walking line, z 42..80: doors, the objective computer and its
+	// keypad (which wins the game), a lift, a switch driving a sound switch, a lever with magnetic
+	// fields, an energy station, a clean-up trigger, ambience, motion and a state-machine action.
+	static void WorldObjects()
+	{
+		GameObject Trigger(string name, Transform parent, Vector3 position, Vector3 size, params Type[] components)
+		{
+			GameObject go = Make(name, parent, position, components);
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = size;
+			return go;
+		}
+		GameObject Sphere(string name, Transform parent, Vector3 position, float radius, params Type[] components)
+		{
+			GameObject go = Make(name, parent, position, components);
+			SphereCollider sphere = go.GetComponent<SphereCollider>() ?? go.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = radius;
+			return go;
+		}
+		AudioImmovableScript Sound(Transform parent, string clip)
+		{
+			AudioImmovableScript sound = Make("Sound", parent, typeof(AudioImmovableScript)).GetComponent<AudioImmovableScript>();
+			sound.audioClips = new[] { Resources.Load<AudioClip>("[ AUDIO ]/SFX/" + clip) };
+			return sound;
+		}
+
+		GameObject door = Trigger("SlidingDoor", null, new Vector3(0, 1.5f, 44), new Vector3(4, 3, 2), typeof(AudioSource), typeof(OpenDoor));
+		OpenDoor openDoor = door.GetComponent<OpenDoor>();
+		openDoor.whichWay = OpenDoor.WhichWay.DoubleRightLeft;
+		openDoor.doubleDoor = true;
+		openDoor.howFarOpen = 1.5f;
+		openDoor.howLongOpened = 1f;
+		Make("PanelLeft", door.transform, new Vector3(-0.75f, 0, 0));
+		Make("PanelRight", door.transform, new Vector3(0.75f, 0, 0));
+		GameObject hatch = Trigger("Hatch", null, new Vector3(0, 1.5f, 48.5f), new Vector3(4, 3, 3), typeof(OpenDoorScript));
+		hatch.GetComponent<OpenDoorScript>().whichWay = OpenDoorScript.WhichWay.Up;
+		hatch.GetComponent<OpenDoorScript>().howFastOpen = hatch.GetComponent<OpenDoorScript>().howFastClose = 3;
+		Make("Panel", hatch.transform);
+
+		GameObject keypadObject = Sphere("Keypad", null, new Vector3(0, 1.6f, 57.5f), 2f, typeof(Keypad));
+		Label("KeypadText", Make("KeypadField", keypadObject.transform, new Vector3(0, 0.2f, 0)).transform);
+		string[] keys = { "1", "2", "3", "4", "5", "6", "7", "8", "9", "Decline", "0", "Accept" };
+		for (int i = 0; i < keys.Length; i++)
+			Trigger(keys[i], keypadObject.transform, new Vector3(0.06f * (i % 3 - 1), -0.06f * (i / 3), 0), Vector3.one * 0.05f, typeof(KeypadButtons));
+		Keypad keypad = keypadObject.GetComponent<Keypad>();
+		keypad.isRandom = true;
+		keypad.objectsToSwitchOff = new[] { Make("ExitLock", null, new Vector3(0, 2.5f, 59), typeof(Light)) };
+		keypad.objectsToSwitchOn = new[] { PlayerLoop.Find("MainGameObject/EndGame") };
+
+		GameObject computer = Trigger("Computer", null, new Vector3(0, 1, 53), new Vector3(3, 2, 2), typeof(ObjectiveComputer));
+		Label("Screen", computer.transform);
+		GameObject computerLight = Make("ComputerLight", computer.transform, typeof(Light));
+		computerLight.SetActive(false);
+		computer.GetComponent<ObjectiveComputer>().objectsToSwitchOn = new[] { computerLight };
+		computer.GetComponent<ObjectiveComputer>().objectsToSwitchOff = new GameObject[0];
+		computer.GetComponent<ObjectiveComputer>().keypad = keypadObject;
+		Make("Sign", null, new Vector3(3, 2, 52), typeof(TextMesh), typeof(FaceCamera)).GetComponent<TextMesh>().text = "Computer, then keypad";
+
+		GameObject lift = Make("Lift", null, new Vector3(0, 0, 63.5f));
+		GameObject floor = Box("LiftFloor", lift.transform, Vector3.zero, new Vector3(3, 0.2f, 3));
+		floor.AddComponent<LiftScript>().lift = floor;
+		Sphere("LiftButtonUp", lift.transform, new Vector3(0.5f, 1.5f, 1.3f), 2f, typeof(LiftControls)).GetComponent<LiftControls>().upper = true;
+		Sphere("LiftButtonDown", lift.transform, new Vector3(0.5f, 2.5f, 1.3f), 2f, typeof(LiftControls));
+		Make("Fan", null, new Vector3(-4, 3, 60), typeof(MC_AutoRotate)).GetComponent<MC_AutoRotate>().rotation = new Vector3(0, 30, 0);
+
+		GameObject machineSound = Make("MachineSound", null, new Vector3(3, 0.5f, 69), typeof(SoundSwitchAdditionalScript));
+		SoundSwitchAdditionalScript soundSwitch = machineSound.GetComponent<SoundSwitchAdditionalScript>();
+		soundSwitch.audioStartState = SoundSwitchAdditionalScript.AudioStartState.End;
+		soundSwitch.startingSound = soundSwitch.loopingSound = soundSwitch.endingSound = true;
+		soundSwitch.startingSoundLocation = "Machine/MachineStart";
+		soundSwitch.loopingSoundLocation = "Machine/MachineLoop";
+		soundSwitch.endingSoundLocation = "Machine/MachineEnd";
+		GameObject machine = Make("Machine", null, new Vector3(3, 0.5f, 69), typeof(SoundSwitchScript));
+		machine.GetComponent<SoundSwitchScript>().audioSource = machineSound;
+		SwitchAnimationScript switchScript = Sphere("Switch", null, new Vector3(0.5f, 1.5f, 68.5f), 2f, typeof(SwitchAnimationScript)).GetComponent<SwitchAnimationScript>();
+		switchScript.isLoopable = switchScript.switchable = true;
+		switchScript.startAnimationClip = new AnimationClip { name = "SwitchOn", length = 0.5f };
+		switchScript.loopableAnimationClip = new AnimationClip { name = "SwitchHum" };
+		switchScript.endAnimationClip = new AnimationClip { name = "SwitchOff", length = 0.5f };
+		switchScript.startObjectsToSwitchOff = switchScript.endObjectsToSwitchOn = new GameObject[0];
+		switchScript.startObjectsToSwitchOn = switchScript.endObjectsToSwitchOff = new[] { machine };
+
+		StaticVariables.magneticFieldProbability = 50f;
+		GameObject[] fields = new GameObject[2];
+		for (int i = 0; i < fields.Length; i++)
+		{
+			fields[i] = Trigger("MagneticField" + (i + 1), null, new Vector3(i == 0 ? -6 : 6, 1, 72), new Vector3(2, 2, 2), typeof(MeshRenderer), typeof(MagneticField));
+			fields[i].tag = "MagneticField";
+			fields[i].GetComponent<Renderer>().enabled = fields[i].GetComponent<Collider>().enabled = false;
+		}
+		GameObject lever = Make("Lever", null, new Vector3(-3, 1, 72), typeof(LeverObjective));
+		lever.GetComponent<LeverObjective>().magneticFields = fields;
+		Sound(lever.transform, "Enviro/Lever/Lever");
+		Sound(Make("EnergyStation", null, new Vector3(3, 1, 72), typeof(EnergyStation)).transform, "Enviro/EnergyStation/Switch");
+
+		Make("Rubble", null, new Vector3(3, 0.5f, 78));
+		Trigger("RubbleTrigger", null, new Vector3(0, 1, 77), new Vector3(4, 2, 2), typeof(destroyOnTriggerEnter))
+			.GetComponent<destroyOnTriggerEnter>().objectsToDelete.Add(PlayerLoop.Find("Rubble"));
+
+		GameObject ambience = Make("Ambience", PlayerLoop.Find("Player").transform, typeof(AudioAmbientScript));
+		ambience.GetComponent<AudioAmbientScript>().ambientAudioSource = Make("Source", ambience.transform, typeof(AudioSource));
+
+		// A state-machine action entered on its owner as PlayMaker would: the arm mixes into the wave.
+		GameObject robot = Make("Robot", null, new Vector3(-4, 0, 46), typeof(Animation));
+		Make("Arm", robot.transform, new Vector3(0.5f, 1.5f, 0));
+		robot.GetComponent<Animation>().AddClip(new AnimationClip { name = "Wave" }, "Wave");
+		AddMixingTransform mix = new AddMixingTransform { Fsm = new Fsm(robot) };
+		mix.Reset();
+		mix.gameObject = new FsmOwnerDefault();
+		mix.animationName = "Wave";
+		mix.transform = "Arm";
+		mix.OnEnter();
+		Debug.Log("Robot: Wave mixes " + string.Join(",", PlayerLoop.MixingOf(robot.GetComponent<Animation>()["Wave"]).ConvertAll(t => t.name)));
 	}
 
 	static void MainGameObject()

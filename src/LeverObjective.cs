@@ -15,6 +15,7 @@ public class LeverObjective : MonoBehaviour {
 	void Awake()
 	{
 		_audioSourceObject = GetComponentInChildren<AudioImmovableScript>();
+		_magneticFields = System.Array.ConvertAll(magneticFields, x => x.GetComponent<MagneticField>());
 	}
 
 	bool _firstTime = true;
@@ -35,8 +36,6 @@ public class LeverObjective : MonoBehaviour {
 	public void LeverActivated(bool turnedOn)
 	{
 
-		// The field array is never filled from magneticFields here, so the loop runs only if it is
-		// set elsewhere.
 		if(_magneticFields != null && _magneticFields.Length > 0)
 		{
 			foreach(MagneticField x in _magneticFields)

@@ -72,11 +72,9 @@ public class LiftScript : MonoBehaviour {
 
         status += howFar;
 
-        // The overshoot past an end is trimmed from the step. At an end the direction flips before
-        // Translate, while howFar keeps its sign, so the sign and the flipped vector cancel and
-        // the lift still moves the right way.
+        // The overshoot past an end is trimmed from the step; howFar carries the direction's sign.
         if (status <= 0) {
-            howFar -= 0 - status;
+            howFar -= status;
             status = 0;
             _canMove = false;
             _direction = Direction.Up;
@@ -89,7 +87,7 @@ public class LiftScript : MonoBehaviour {
         }
 
         // Movement is relative. height and the _bottom/_up points are not used to place the lift.
-        lift.transform.Translate((_direction == Direction.Up ? Vector3.up : Vector3.down) * howFar);
+        lift.transform.Translate(Vector3.up * howFar);
     }
 
     void FixedUpdate() {

@@ -53,15 +53,16 @@ public class SoundSwitchAdditionalScript : MonoBehaviour {
     }
 
     void Update() {
-        float soundTimingTemp = 0.0f;
+        // 1 means the opposite clip played to its end, so the requested clip plays from its start.
+        float soundTimingTemp = 1.0f;
 
         // Reversing mid-clip (start while ending, or end while starting) records the fraction
         // played so the opposite clip can resume at the mirrored point.
         if (_isEnding && _shouldStart || (_isStarting || _isLooping) && _shouldEnd) {
 
-            if (!_isLooping) {
-                // A looping clip has no meaningful position, so the fraction stays 0 and the
-                // ending clip starts from its beginning.
+            if (!_isLooping && _audioSource.isPlaying) {
+                // A looping or finished clip has no position to mirror, so the fraction stays 1
+                // and the opposite clip starts from its beginning.
                 soundTimingTemp = _audioSource.time / _audioSource.clip.length;
             }
 

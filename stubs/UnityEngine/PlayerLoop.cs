@@ -92,6 +92,9 @@ namespace UnityEngine
 		}
 		internal static readonly List<(AudioSource, string)> played = new List<(AudioSource, string)>();
 
+		/// <summary>The transforms a clip's state mixes, as AnimationState.AddMixingTransform recorded them.</summary>
+		public static List<Transform> MixingOf(AnimationState state) { return state.mixing; }
+
 		/// <summary>Runs frames of FrameTime each.</summary>
 		public static void Step(int frames = 1)
 		{
@@ -115,7 +118,7 @@ namespace UnityEngine
 			if (Time.timeScale != 0)
 				Each("FixedUpdate");
 			Physics.Simulate();
-			if (clicked != null && clicked.activeInHierarchy)
+			if (clicked != null && clicked.activeInHierarchy && clicked.GetComponent<Collider>() is Collider hit && hit.enabled)
 				Send(clicked, "OnMouseDown", null);
 			clicked = null;
 			Each("Update");

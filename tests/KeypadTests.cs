@@ -25,7 +25,10 @@ public class KeypadTests
 	void Type(string keys)
 	{
 		foreach (char c in keys)
+		{
 			Play.Hold(1, "Alpha" + c);
+			Play.Frames(1);
+		}
 	}
 
 	void Use()

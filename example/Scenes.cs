@@ -129,6 +129,46 @@ public static class Scenes
 		Box("WallNorth", null, new Vector3(0, 2, 120.5f), new Vector3(60, 4, 1));
 		MainGameObject();
 		Player();
+		EnemyWorld();
+	}
+
+	/// <summary>The path-node enemy at z 100..116 behind a wall, its path nodes, the player's node trigger and the music.</summary>
+	static void EnemyWorld()
+	{
+		foreach (var (name, x, z) in new[] { ("G", 0, 100), ("A", -15, 106), ("B", 0, 106), ("C", 15, 106), ("D", 15, 116), ("E", 0, 116), ("F", -15, 116) })
+		{
+			GameObject node = Make("PathNode" + name, null, new Vector3(x, 0.75f, z), typeof(SphereCollider), typeof(PathNode));
+			node.tag = "PathNode";
+			node.GetComponent<SphereCollider>().isTrigger = true;
+			node.GetComponent<SphereCollider>().radius = 0.25f;
+		}
+		Box("EnemyWall", null, new Vector3(0, 2, 111), new Vector3(24, 4, 1));
+
+		GameObject enemy = Make("PathEnemy", null, new Vector3(0, 0, 116), typeof(NavMeshAgent), typeof(Animator), typeof(BoxCollider), typeof(MeshRenderer), typeof(AIMovement));
+		enemy.tag = "Enemy";
+		enemy.transform.rotation = Quaternion.Euler(0, 180, 0);
+		enemy.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+		enemy.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		Make("Feet", enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = AudioMovableScript.AudioSourceEnum.EnemyFeet;
+		Make("EnemyGeneral", enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = AudioMovableScript.AudioSourceEnum.EnemyGeneral;
+		SphereCollider sight = Make("Sight", enemy.transform, new Vector3(0, 1.5f, 0), typeof(SphereCollider), typeof(AISight)).GetComponent<SphereCollider>();
+		sight.isTrigger = true;
+		sight.radius = 9;
+
+		Transform player = GameObject.Find("Player").transform;
+		SphereCollider nodes = Make("WaypointTrigger", player, typeof(SphereCollider), typeof(PlayerWaypointTriggerCollider)).GetComponent<SphereCollider>();
+		nodes.isTrigger = true;
+		// Wide, since rays that start outside a trigger stop at it: rays toward the player should start inside.
+		nodes.radius = 40;
+		MusicScript music = Make("Music", player, typeof(MusicScript)).GetComponent<MusicScript>();
+		music.firstAudioSource = Make("SituationMusic", music.transform, typeof(AudioSource));
+		music.secondAudioSource = Make("PresenceMusic", music.transform, typeof(AudioSource));
+		music.noOfPresenceClips = 1;
+		music.noOfSituationClips = 1;
+
+		GameObject situation = Make("SituationMusicTrigger", null, new Vector3(0, 1, 83), typeof(BoxCollider), typeof(SituationMusicTrigger));
+		situation.transform.localScale = new Vector3(10, 2, 1);
+		situation.GetComponent<BoxCollider>().isTrigger = true;
 	}
 
 	static void MainGameObject()

@@ -101,6 +101,8 @@ public class AIMovement : MonoBehaviour
 
     private void FixedUpdate()
     {
+        if (AISpawnSystem.FixedUpdate(this) && canMove)
+            aiStates.Action(this, GetComponentInChildren<AISight>());
     }
 	
 	/// <summary>

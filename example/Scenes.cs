@@ -129,6 +129,30 @@ public static class Scenes
 		Box("WallNorth", null, new Vector3(0, 2, 120.5f), new Vector3(60, 4, 1));
 		MainGameObject();
 		Player();
+		MovementWorld();
+	}
+
+	// Near the start: a wall on the right (leaning right is blocked from x 1.2 on) and, on the
+	// left, a 0.3 step (x -3..-4) up to a 0.6 ledge whose far edge at x -6 drops back to the floor.
+	static void MovementWorld()
+	{
+		Box("LeanWall", null, new Vector3(2.25f, 1.5f, 1), new Vector3(0.5f, 3, 6));
+		Box("Step", null, new Vector3(-3.5f, 0.15f, 1), new Vector3(1, 0.3f, 6));
+		Box("Ledge", null, new Vector3(-5, 0.3f, 1), new Vector3(2, 0.6f, 6));
+
+		GameObject camera = PlayerLoop.Find("Player/Camera");
+		ObjectSwinging swinging = camera.GetComponent<ObjectSwinging>();
+		swinging.walkSwinging = new ObjectSwinging.SwingingVariables { howFast = 4, howHighVertical = 0.05f, howWideHorizontal = 0.04f };
+		swinging.sprintSwinging = new ObjectSwinging.SwingingVariables { howFast = 6, howHighVertical = 0.08f, howWideHorizontal = 0.06f };
+		swinging.crouchSwinging = new ObjectSwinging.SwingingVariables { howFast = 2, howHighVertical = 0.03f, howWideHorizontal = 0.02f };
+		swinging.standingSwinging = new ObjectSwinging.SwingingVariables { howFast = 0.25f, howHighVertical = 0.01f, howWideHorizontal = 0 };
+		swinging.VerticalSwinging = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, -1));
+		swinging.HorizontalSwinging = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		swinging.IdleSwinging = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+		PlayerLeaning leaning = camera.GetComponent<PlayerLeaning>();
+		leaning.howFarLeans = 0.5f;
+		leaning.howFastLeans = 0.4f;
+		leaning.deflectionAngle = 8;
 	}
 
 	static void MainGameObject()

@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		internal override void EngineTick(float deltaTime)
 		{
-			if (playOnAwake && !_awoken && clip != null)
+			if (playOnAwake && !_awoken && clip != null && !isPlaying)
 				Play();
 			_awoken = true;
 			if (!isPlaying)

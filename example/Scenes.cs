@@ -138,6 +138,7 @@ public static class Scenes
 		ItemsWorld();
 		WorldObjects();
 		EnemyWorld();
+		MovementWorld();
 	}
 
 	// Issue 7's world along the walking line, z 42..80: doors, the objective computer and its
@@ -294,6 +295,29 @@ public static class Scenes
 		GameObject situation = Make("SituationMusicTrigger", null, new Vector3(0, 1, 83), typeof(BoxCollider), typeof(SituationMusicTrigger));
 		situation.transform.localScale = new Vector3(10, 2, 1);
 		situation.GetComponent<BoxCollider>().isTrigger = true;
+	}
+
+	// Near the start: a wall on the right (leaning right is blocked from x 1.2 on) and, on the
+	// left, a 0.3 step (x -3..-4) up to a 0.6 ledge whose far edge at x -6 drops back to the floor.
+	static void MovementWorld()
+	{
+		Box("LeanWall", null, new Vector3(2.25f, 1.5f, 1), new Vector3(0.5f, 3, 6));
+		Box("Step", null, new Vector3(-3.5f, 0.15f, 1), new Vector3(1, 0.3f, 6));
+		Box("Ledge", null, new Vector3(-5, 0.3f, 1), new Vector3(2, 0.6f, 6));
+
+		GameObject camera = PlayerLoop.Find("Player/Camera");
+		ObjectSwinging swinging = camera.GetComponent<ObjectSwinging>();
+		swinging.walkSwinging = new ObjectSwinging.SwingingVariables { howFast = 4, howHighVertical = 0.05f, howWideHorizontal = 0.04f };
+		swinging.sprintSwinging = new ObjectSwinging.SwingingVariables { howFast = 6, howHighVertical = 0.08f, howWideHorizontal = 0.06f };
+		swinging.crouchSwinging = new ObjectSwinging.SwingingVariables { howFast = 2, howHighVertical = 0.03f, howWideHorizontal = 0.02f };
+		swinging.standingSwinging = new ObjectSwinging.SwingingVariables { howFast = 0.25f, howHighVertical = 0.01f, howWideHorizontal = 0 };
+		swinging.VerticalSwinging = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, -1));
+		swinging.HorizontalSwinging = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		swinging.IdleSwinging = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+		PlayerLeaning leaning = camera.GetComponent<PlayerLeaning>();
+		leaning.howFarLeans = 0.5f;
+		leaning.howFastLeans = 0.4f;
+		leaning.deflectionAngle = 8;
 	}
 
 	static void MainGameObject()

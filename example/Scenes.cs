@@ -413,7 +413,7 @@ public static class Scenes
 		foreach (AudioMovableScript.AudioSourceEnum sound in new[] { AudioMovableScript.AudioSourceEnum.EnemyFeet, AudioMovableScript.AudioSourceEnum.EnemyGeneral, AudioMovableScript.AudioSourceEnum.EnemyHandItem })
 			Make(sound.ToString(), enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = sound;
 
-		GameObject box = Box("CrouchingBox", null, new Vector3(-6.5f, 1.1f, -2), new Vector3(3, 2, 4));
+		GameObject box = Box("CrouchingBox", null, new Vector3(-6.5f, 1.1f, -8), new Vector3(3, 2, 4));
 		box.GetComponent<BoxCollider>().isTrigger = true;
 		box.AddComponent<CrouchingBoxScript>();
 	}

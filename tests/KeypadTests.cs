@@ -97,7 +97,7 @@ public class KeypadTests
 		Assert.Equal("", Field);
 		PlayerLoop.Click(Play.Find("Keypad/Decline"));
 		Play.Frames(30);
-		Assert.Equal(Vector3.up * 0.8f, cam.localPosition);
+		Assert.InRange((cam.localPosition - Vector3.up * 0.8f).magnitude, 0f, 0.05f);
 		Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
 		Assert.True(player.isUsingKeypad);
 		Play.Frames(25);

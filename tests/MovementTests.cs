@@ -21,7 +21,7 @@ public class MovementTests
 		for (int i = 0; i < frames; i++)
 		{
 			Play.Hold(1, tokens);
-			list.AddRange(PlayerLoop.TakePlayed().Where(p => p.source.name == source).Select(p => (PlayerLoop.frameCount, p.clip, M.playerMotorSprinting.staminaLevel)));
+			list.AddRange(PlayerLoop.TakePlayed().Where(p => PlayerLoop.PathOf(p.source.gameObject) == "Player/" + source).Select(p => (PlayerLoop.frameCount, p.clip, M.playerMotorSprinting.staminaLevel)));
 		}
 		return list;
 	}

@@ -265,6 +265,7 @@ public class RainEnemyTests
 	{
 		Play.Load("Level");
 		PlayerMotor motor = Play.Get<PlayerMotor>("Player");
+		motor.transform.position = new Vector3(0, 1, -8);
 		Play.Hold(40, "Horizontal=-1");
 		Play.Hold(5, "Crouch");
 		Play.Frames(20);

@@ -98,8 +98,8 @@ public class ObjectSwinging : MonoBehaviour
 
 		//pionowo
 		float th = _playerMotor.playerMotorSprinting.isSprinting ? sprintSwinging.howHighVertical : (_playerMotor.playerMotorCrouching.isCrouching ? crouchSwinging.howHighVertical : walkSwinging.howHighVertical);
-		// Every step bobs the same way over the step phase, plus the idle curve.
-		vec.y = _startPos.y + VerticalSwinging.Evaluate(_vertDelta) * th + IdleSwinging.Evaluate(_standingDelta) * standingSwinging.howHighVertical;
+		// The vertical offset follows the step phase, plus the idle curve.
+		vec.y = _startPos.y + (_swingLeft ? 1f : -1f) * VerticalSwinging.Evaluate(_vertDelta) * th + IdleSwinging.Evaluate(_standingDelta) * standingSwinging.howHighVertical;
 
 		//poziomo
 		vec.x = _startPos.x + (_swingLeft ? 1f : -1f) * HorizontalSwinging.Evaluate(_vertDelta) * (_playerMotor.playerMotorSprinting.isSprinting ? sprintSwinging.howWideHorizontal : walkSwinging.howWideHorizontal);

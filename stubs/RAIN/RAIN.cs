@@ -14,7 +14,6 @@ namespace RAIN.Memory
 		public void SetItem<T>(string name, T value) { _items[name] = value; }
 		/// <summary>default(T) for a missing item or one of another type.</summary>
 		public T GetItem<T>(string name) { return _items.TryGetValue(name, out object v) && v is T t ? t : default(T); }
-		public bool ItemExists(string name) { return _items.ContainsKey(name); }
 	}
 }
 
@@ -111,7 +110,6 @@ namespace RAIN.Navigation.Graph
 	{
 		internal readonly List<NavigationGraphNode> nodes = new List<NavigationGraphNode>();
 		public NavigationGraphNode GetNode(int index) { return nodes[index]; }
-		public int Size { get { return nodes.Count; } }
 	}
 }
 

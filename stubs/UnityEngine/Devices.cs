@@ -26,7 +26,6 @@ namespace UnityEngine
 				PlayerLoop.played.Add((this, clip.name));
 		}
 		public void Stop() { isPlaying = false; time = 0; }
-		public void Pause() { isPlaying = false; }
 
 		internal override void EngineTick(float deltaTime)
 		{
@@ -107,7 +106,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
-		public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetFloat(string name, float value) { _parameters[name] = value; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = 1f }; }
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return PlayerLoop.FrameTime * timeScale; } }
-		public static float fixedDeltaTime { get { return PlayerLoop.FrameTime; } }
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static int frameCount { get { return PlayerLoop.frameCount; } }
@@ -35,7 +34,6 @@ namespace UnityEngine
 	{
 		public static bool GetButton(string name) { return PlayerLoop.held.Contains(name); }
 		public static bool GetButtonDown(string name) { return GetButton(name) && !PlayerLoop.heldBefore.Contains(name); }
-		public static bool GetKey(KeyCode key) { return GetButton(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return GetButtonDown(key.ToString()); }
 		public static float GetAxis(string name) { return PlayerLoop.axes.TryGetValue(name, out float v) ? v : 0f; }
 		public static bool anyKeyDown { get { return PlayerLoop.held.Any(h => !PlayerLoop.heldBefore.Contains(h)); } }

@@ -334,7 +334,6 @@ namespace UnityEngine
 		public static float Acos(float f) { return (float)System.Math.Acos(f); }
 		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)System.Math.Pow(f, p); }
 		public static float Abs(float f) { return System.Math.Abs(f); }
 		public static int Abs(int value) { return System.Math.Abs(value); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
@@ -346,9 +345,7 @@ namespace UnityEngine
 		// Round and RoundToInt round halves to even, as the engine does (System.Math.Round).
 		public static float Floor(float f) { return (float)System.Math.Floor(f); }
 		public static float Round(float f) { return (float)System.Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
-		public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -374,27 +371,12 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
-		public static bool Approximately(float a, float b)
-		{
-			return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-		}
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			if (Abs(target - current) <= maxDelta)
 				return target;
 			return current + Sign(target - current) * maxDelta;
-		}
-
-		public static float Repeat(float t, float length)
-		{
-			return Clamp(t - Floor(t / length) * length, 0f, length);
-		}
-
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Abs(t - length);
 		}
 	}
 
@@ -420,13 +402,9 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
 		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -571,30 +549,6 @@ namespace UnityEngine
 
 		public int length { get { return _keys.Length; } }
 
-		// Like the engine, the new key gets a smooth tangent (mean of the slopes to its neighbours);
-		// gives -1 and adds nothing when a key already sits at that time.
-		public int AddKey(float time, float value)
-		{
-			int index = 0;
-			while (index < _keys.Length && _keys[index].time < time)
-				index++;
-			if (index < _keys.Length && _keys[index].time == time)
-				return -1;
-			Keyframe[] newKeys = new Keyframe[_keys.Length + 1];
-			System.Array.Copy(_keys, 0, newKeys, 0, index);
-			System.Array.Copy(_keys, index, newKeys, index + 1, _keys.Length - index);
-			Keyframe key = new Keyframe(time, value);
-			bool hasPrev = index > 0, hasNext = index < _keys.Length;
-			float slopePrev = hasPrev ? (value - _keys[index - 1].value) / (time - _keys[index - 1].time) : 0f;
-			float slopeNext = hasNext ? (_keys[index].value - value) / (_keys[index].time - time) : 0f;
-			if (hasPrev && hasNext)
-				key.inTangent = key.outTangent = (slopePrev + slopeNext) * 0.5f;
-			else if (hasPrev || hasNext)
-				key.inTangent = key.outTangent = hasPrev ? slopePrev : slopeNext;
-			newKeys[index] = key;
-			_keys = newKeys;
-			return index;
-		}
 
 		// Cubic Hermite between the neighbouring keys, clamped to the end keys outside them.
 		public float Evaluate(float time)

@@ -47,7 +47,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Cube, Sphere }
 
 	public sealed class GameObject : Object
 	{
@@ -149,7 +148,6 @@ namespace UnityEngine
 			return PlayerLoop.objects.ToArray().FirstOrDefault(go => go.name == name && go.activeInHierarchy && !go.destroyPending);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return PlayerLoop.objects.Where(go => go.tag == tag && go.activeInHierarchy && !go.destroyPending).ToArray();
@@ -206,7 +204,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { coroutines.Remove(routine); }
-		public void StopAllCoroutines() { coroutines.Clear(); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

@@ -115,9 +115,7 @@ namespace UnityEngine
 
 	public sealed class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true, freezeRotation;
-		public float mass = 1f;
-		public Vector3 velocity;
+		public bool useGravity = true, freezeRotation;
 	}
 
 	public struct RaycastHit

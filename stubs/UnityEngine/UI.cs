@@ -20,7 +20,7 @@ namespace UnityEngine.UI
 	public class Button : Selectable { }
 	public class Slider : Selectable
 	{
-		public float minValue, maxValue = 1f, value;
+		public float value;
 	}
 	public class Scrollbar : Selectable
 	{

@@ -9,6 +9,8 @@ public static class Play
 {
 	public static readonly string OptionsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId + ".phn");
 
+	static Play() { System.AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(OptionsFile); }
+
 	public static void Load(string level)
 	{
 		PlayerLoop.Reset();

@@ -14,15 +14,12 @@ namespace HutongGames.PlayMaker
 		{
 			if (ownerDefault == null)
 				return null;
-			return ownerDefault.OwnerOption == OwnerDefaultOption.UseOwner ? Owner : ownerDefault.GameObject;
+			return ownerDefault.GameObject == null ? Owner : ownerDefault.GameObject;
 		}
 	}
 
-	public enum OwnerDefaultOption { UseOwner, SpecifyGameObject }
-
 	public class FsmOwnerDefault
 	{
-		public OwnerDefaultOption OwnerOption;
 		public GameObject GameObject;
 	}
 

@@ -141,7 +141,7 @@ public static class Scenes
 		MovementWorld();
 	}
 
-	// Issue 7's world along the walking line, z 42..80: doors, the objective computer and its
+	// The world along the walking line, z 42..80: doors, the objective computer and its
 	// keypad (which wins the game), a lift, a switch driving a sound switch, a lever with magnetic
 	// fields, an energy station, a clean-up trigger, ambience, motion and a state-machine action.
 	static void WorldObjects()

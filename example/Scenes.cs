@@ -41,6 +41,30 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>A box trigger of that size, centred at position, its collider first.</summary>
+	public static GameObject Trigger(string name, Transform parent, Vector3 position, Vector3 size, params Type[] components)
+	{
+		GameObject go = Make(name, parent, position, typeof(BoxCollider));
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = size;
+		foreach (Type component in components)
+			go.AddComponent(component);
+		return go;
+	}
+
+	/// <summary>A sphere trigger of that radius at position, its collider first.</summary>
+	public static GameObject Sphere(string name, Transform parent, Vector3 position, float radius, params Type[] components)
+	{
+		GameObject go = Make(name, parent, position, typeof(SphereCollider));
+		SphereCollider sphere = go.GetComponent<SphereCollider>();
+		sphere.isTrigger = true;
+		sphere.radius = radius;
+		foreach (Type component in components)
+			go.AddComponent(component);
+		return go;
+	}
+
 	public static Text Label(string name, Transform parent, string text = "")
 	{
 		Text label = Make(name, parent, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
@@ -146,22 +170,6 @@ public static class Scenes
 	// fields, an energy station, a clean-up trigger, ambience, motion and a state-machine action.
 	static void WorldObjects()
 	{
-		GameObject Trigger(string name, Transform parent, Vector3 position, Vector3 size, params Type[] components)
-		{
-			GameObject go = Make(name, parent, position, components);
-			BoxCollider box = go.AddComponent<BoxCollider>();
-			box.isTrigger = true;
-			box.size = size;
-			return go;
-		}
-		GameObject Sphere(string name, Transform parent, Vector3 position, float radius, params Type[] components)
-		{
-			GameObject go = Make(name, parent, position, components);
-			SphereCollider sphere = go.GetComponent<SphereCollider>() ?? go.AddComponent<SphereCollider>();
-			sphere.isTrigger = true;
-			sphere.radius = radius;
-			return go;
-		}
 		AudioImmovableScript Sound(Transform parent, string clip)
 		{
 			AudioImmovableScript sound = Make("Sound", parent, typeof(AudioImmovableScript)).GetComponent<AudioImmovableScript>();
@@ -263,10 +271,7 @@ public static class Scenes
 	{
 		foreach (var (name, x, z) in new[] { ("G", 0, 100), ("A", -15, 106), ("B", 0, 106), ("C", 15, 106), ("D", 15, 116), ("E", 0, 116), ("F", -15, 116) })
 		{
-			GameObject node = Make("PathNode" + name, null, new Vector3(x, 0.75f, z), typeof(SphereCollider), typeof(PathNode));
-			node.tag = "PathNode";
-			node.GetComponent<SphereCollider>().isTrigger = true;
-			node.GetComponent<SphereCollider>().radius = 0.25f;
+			Sphere("PathNode" + name, null, new Vector3(x, 0.75f, z), 0.25f, typeof(PathNode)).tag = "PathNode";
 		}
 		Box("EnemyWall", null, new Vector3(0, 2, 111), new Vector3(24, 4, 1));
 
@@ -277,24 +282,18 @@ public static class Scenes
 		enemy.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
 		Make("Feet", enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = AudioMovableScript.AudioSourceEnum.EnemyFeet;
 		Make("EnemyGeneral", enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = AudioMovableScript.AudioSourceEnum.EnemyGeneral;
-		SphereCollider sight = Make("Sight", enemy.transform, new Vector3(0, 1.5f, 0), typeof(SphereCollider), typeof(AISight)).GetComponent<SphereCollider>();
-		sight.isTrigger = true;
-		sight.radius = 9;
+		Sphere("Sight", enemy.transform, new Vector3(0, 1.5f, 0), 9, typeof(AISight));
 
 		Transform player = GameObject.Find("Player").transform;
-		SphereCollider nodes = Make("WaypointTrigger", player, typeof(SphereCollider), typeof(PlayerWaypointTriggerCollider)).GetComponent<SphereCollider>();
-		nodes.isTrigger = true;
 		// Wide, since rays that start outside a trigger stop at it: rays toward the player should start inside.
-		nodes.radius = 40;
+		Sphere("WaypointTrigger", player, Vector3.zero, 40, typeof(PlayerWaypointTriggerCollider));
 		MusicScript music = Make("Music", player, typeof(MusicScript)).GetComponent<MusicScript>();
 		music.firstAudioSource = Make("SituationMusic", music.transform, typeof(AudioSource));
 		music.secondAudioSource = Make("PresenceMusic", music.transform, typeof(AudioSource));
 		music.noOfPresenceClips = 1;
 		music.noOfSituationClips = 1;
 
-		GameObject situation = Make("SituationMusicTrigger", null, new Vector3(0, 1, 83), typeof(BoxCollider), typeof(SituationMusicTrigger));
-		situation.transform.localScale = new Vector3(10, 2, 1);
-		situation.GetComponent<BoxCollider>().isTrigger = true;
+		Trigger("SituationMusicTrigger", null, new Vector3(0, 1, 83), new Vector3(10, 2, 1), typeof(SituationMusicTrigger));
 	}
 
 	// Near the start: a wall on the right (leaning right is blocked from x 1.2 on) and, on the
@@ -413,9 +412,7 @@ public static class Scenes
 		foreach (AudioMovableScript.AudioSourceEnum sound in new[] { AudioMovableScript.AudioSourceEnum.EnemyFeet, AudioMovableScript.AudioSourceEnum.EnemyGeneral, AudioMovableScript.AudioSourceEnum.EnemyHandItem })
 			Make(sound.ToString(), enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = sound;
 
-		GameObject box = Box("CrouchingBox", null, new Vector3(-6.5f, 1.1f, -8), new Vector3(3, 2, 4));
-		box.GetComponent<BoxCollider>().isTrigger = true;
-		box.AddComponent<CrouchingBoxScript>();
+		Trigger("CrouchingBox", null, new Vector3(-6.5f, 1.1f, -8), new Vector3(3, 2, 4), typeof(CrouchingBoxScript));
 	}
 
 	// Effects at rest as the inspector leaves them, and a magnetic field across the walking line
@@ -425,11 +422,7 @@ public static class Scenes
 		camera.GetComponent<MotionBlur>().blurAmount = 0f;
 		foreach (ScreenOverlayCS overlay in camera.GetComponents<ScreenOverlayCS>())
 			overlay.intensity = 0f;
-		GameObject field = Box("MagneticField", null, new Vector3(0, 1.5f, 12), new Vector3(6, 3, 4));
-		field.tag = "MagneticField";
-		field.AddComponent<MeshRenderer>();
-		field.AddComponent<MagneticField>();
-		field.GetComponent<BoxCollider>().isTrigger = true;
+		Trigger("MagneticField", null, new Vector3(0, 1.5f, 12), new Vector3(6, 3, 4), typeof(MeshRenderer), typeof(MagneticField)).tag = "MagneticField";
 	}
 
 	// Torch settings, pickups along z 16..40, logs, a UV decal, a notice text and the spare batteries.
@@ -437,10 +430,8 @@ public static class Scenes
 	{
 		GameObject Pickup(string name, string tag, string id, Vector3 position)
 		{
-			GameObject go = Make(name, null, position, typeof(MeshRenderer), typeof(SphereCollider), typeof(PickUpAbleObject), typeof(AudioImmovableScript));
+			GameObject go = Sphere(name, null, position, 2f, typeof(MeshRenderer), typeof(PickUpAbleObject), typeof(AudioImmovableScript));
 			go.tag = tag;
-			go.GetComponent<SphereCollider>().isTrigger = true;
-			go.GetComponent<SphereCollider>().radius = 2f;
 			go.GetComponent<Renderer>().material.SetColor("_MKGlowColor", Color.yellow);
 			go.GetComponent<PickUpAbleObject>().PUAO_ID = id;
 			go.GetComponent<AudioImmovableScript>().audioClips = new[] { Resources.Load<AudioClip>("[ AUDIO ]/SFX/Items/PickUp") };

@@ -38,7 +38,7 @@ namespace UnityEngine
 		public static Object FindObjectOfType(System.Type type)
 		{
 			foreach (GameObject go in PlayerLoop.objects.ToArray())
-				if (go.activeInHierarchy && !go.destroyPending)
+				if (PlayerLoop.Live(go))
 					foreach (Component c in go.components)
 						if (type.IsInstanceOfType(c))
 							return c;
@@ -134,23 +134,13 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in PlayerLoop.objects.ToArray())
-					if (root.transform.parent == null && root.name == parts[0] && root.activeInHierarchy && !root.destroyPending)
-					{
-						Transform t = root.transform.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy)
-							return t.gameObject;
-					}
-				return null;
-			}
-			return PlayerLoop.objects.ToArray().FirstOrDefault(go => go.name == name && go.activeInHierarchy && !go.destroyPending);
+				return PlayerLoop.Find(name, true);
+			return PlayerLoop.objects.ToArray().FirstOrDefault(go => go.name == name && PlayerLoop.Live(go));
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			return PlayerLoop.objects.Where(go => go.tag == tag && go.activeInHierarchy && !go.destroyPending).ToArray();
+			return PlayerLoop.objects.Where(go => go.tag == tag && PlayerLoop.Live(go)).ToArray();
 		}
 	}
 
@@ -212,6 +202,10 @@ namespace UnityEngine
 	{
 		internal readonly IEnumerator routine;
 		internal bool done;
+		/// <summary>What it waits on since its last step, and the frame and time of that step.</summary>
+		internal object wait;
+		internal int frame;
+		internal float time;
 		internal Coroutine(IEnumerator routine) { this.routine = routine; }
 	}
 	public sealed class WaitForSeconds : YieldInstruction

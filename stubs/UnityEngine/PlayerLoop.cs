@@ -19,7 +19,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static readonly List<string> levelOrder = new List<string>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-		static readonly Dictionary<Coroutine, (int frame, float time, object wait)> waits = new Dictionary<Coroutine, (int, float, object)>();
 		static bool loading;
 
 		internal static HashSet<string> held = new HashSet<string>(), heldBefore = new HashSet<string>();
@@ -65,18 +64,24 @@ namespace UnityEngine
 		public static GameObject[] Objects { get { return objects.ToArray(); } }
 
 		/// <summary>The object at a hierarchy path such as "A/B/C", inactive ones included.</summary>
-		public static GameObject Find(string path)
+		public static GameObject Find(string path) { return Find(path, false); }
+
+		/// <summary>The first object at that path from a root; with activeOnly, only live roots and objects count.</summary>
+		internal static GameObject Find(string path, bool activeOnly)
 		{
-			string[] parts = path.Split(new[] { '/' }, 2);
+			string[] parts = path.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null && go.name == parts[0])
+				if (go.transform.parent == null && go.name == parts[0] && (!activeOnly || Live(go)))
 				{
 					Transform t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
-					if (t != null)
+					if (t != null && (!activeOnly || Live(t.gameObject)))
 						return t.gameObject;
 				}
 			return null;
 		}
+
+		/// <summary>Active in the hierarchy and not about to be destroyed: what the engine's searches see.</summary>
+		internal static bool Live(GameObject go) { return go.activeInHierarchy && !go.destroyPending; }
 
 		public static string PathOf(GameObject go)
 		{
@@ -231,26 +236,22 @@ namespace UnityEngine
 			{
 				co.done = true;
 				mb.coroutines.Remove(co);
-				waits.Remove(co);
 				return;
 			}
-			object wait = co.routine.Current;
-			if (wait is IEnumerator nested)
-				wait = mb.StartCoroutine(nested);
-			waits[co] = (frameCount, Time.time, wait);
+			co.wait = co.routine.Current is IEnumerator nested ? mb.StartCoroutine(nested) : co.routine.Current;
+			co.frame = frameCount;
+			co.time = Time.time;
 		}
 
 		static bool Ready(Coroutine co)
 		{
-			if (!waits.TryGetValue(co, out var w))
-				return false;
-			if (w.wait is WaitForSeconds s)
-				return Time.time - w.time >= s.seconds - 1e-5f;
-			if (w.wait is AsyncOperation op)
+			if (co.wait is WaitForSeconds s)
+				return Time.time - co.time >= s.seconds - 1e-5f;
+			if (co.wait is AsyncOperation op)
 				return op.isDone;
-			if (w.wait is Coroutine inner)
+			if (co.wait is Coroutine inner)
 				return inner.done;
-			return frameCount > w.frame;
+			return frameCount > co.frame;
 		}
 
 		// Lifecycle
@@ -270,21 +271,29 @@ namespace UnityEngine
 		{
 			awoken.Add(b);
 			Call(b, "Awake");
-			if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed && !enabledRan.Contains(b))
-			{
-				enabledRan.Add(b);
+			Enable(b);
+		}
+
+		/// <summary>OnEnable once an enabled behaviour is live, OnDisable once it stops being so.</summary>
+		static void Enable(Behaviour b)
+		{
+			if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed && enabledRan.Add(b))
 				Call(b, "OnEnable");
-			}
+		}
+		static void Disable(Behaviour b)
+		{
+			if (enabledRan.Remove(b))
+				Call(b, "OnDisable");
 		}
 
 		internal static void EnabledChanged(Behaviour b)
 		{
 			if (loading || !awoken.Contains(b))
 				return;
-			if (b.enabled && b.gameObject.activeInHierarchy && enabledRan.Add(b))
-				Call(b, "OnEnable");
-			else if (!b.enabled && enabledRan.Remove(b))
-				Call(b, "OnDisable");
+			if (b.enabled)
+				Enable(b);
+			else
+				Disable(b);
 		}
 
 		static List<Behaviour> Under(GameObject go)
@@ -307,13 +316,12 @@ namespace UnityEngine
 				{
 					if (!awoken.Contains(b))
 						Awaken(b);
-					else if (b.enabled && enabledRan.Add(b))
-						Call(b, "OnEnable");
+					else
+						Enable(b);
 				}
 				else
 				{
-					if (enabledRan.Remove(b))
-						Call(b, "OnDisable");
+					Disable(b);
 					if (b is MonoBehaviour mb)
 						mb.coroutines.Clear();
 				}
@@ -354,8 +362,7 @@ namespace UnityEngine
 
 		static void End(Behaviour b)
 		{
-			if (enabledRan.Remove(b))
-				Call(b, "OnDisable");
+			Disable(b);
 			if (awoken.Contains(b))
 				Call(b, "OnDestroy");
 			if (b is MonoBehaviour mb)
@@ -421,7 +428,6 @@ namespace UnityEngine
 			started.Clear();
 			pendingDestroy.Clear();
 			pendingLoads.Clear();
-			waits.Clear();
 			played.Clear();
 			errors.Clear();
 			held = new HashSet<string>();

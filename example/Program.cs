@@ -130,11 +130,13 @@ public class ScreenPrinter
 				Light l = go.GetComponent<Light>();
 				s[path + " light"] = (l.enabled ? "on" : "off") + " intensity " + F(l.intensity) + " range " + F(l.range) + " angle " + F(l.spotAngle);
 			}
-			foreach (PostEffectsBase effect in go.GetComponents<PostEffectsBase>())
+			PostEffectsBase[] effects = go.GetComponents<PostEffectsBase>();
+			for (int i = 0; i < effects.Length; i++)
 			{
+				PostEffectsBase effect = effects[i];
 				string value = effect is ScreenOverlayCS o ? F(o.intensity) : effect is ContrastEnhance c ? F(c.intensity) : effect is MotionBlur m ? F(m.blurAmount) : null;
 				if (value != null)
-					s[path + " " + effect.GetType().Name + "#" + Array.IndexOf(go.GetComponents<PostEffectsBase>(), effect)] = value;
+					s[path + " " + effect.GetType().Name + "#" + i] = value;
 			}
 		}
 		return s;

@@ -18,9 +18,8 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return PlayerLoop.FrameTime * timeScale; } }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static int frameCount { get { return PlayerLoop.frameCount; } }
-		internal static void Reset() { timeScale = 1f; time = 0; unscaledTime = 0; }
+		internal static void Reset() { timeScale = 1f; time = 0; }
 	}
 
 	public enum KeyCode

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { PlayerLoop.MarkDestroy(obj); }
-		public static void Destroy(Object obj, float t) { PlayerLoop.MarkDestroy(obj); }
 		public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -53,7 +52,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true, keptOnLoad;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params System.Type[] types)
@@ -129,7 +127,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public static GameObject Find(string name)
 		{
@@ -160,7 +157,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
-		public bool CompareTag(string tag) { return gameObject.tag == tag; }
 	}
 
 	public class Behaviour : Component
@@ -193,7 +189,6 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { coroutines.Remove(routine); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -219,7 +214,6 @@ namespace UnityEngine
 		internal int frame;
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 
 	public class Transform : Component, IEnumerable
@@ -306,7 +300,6 @@ namespace UnityEngine
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 eulers) { _localRotation = _localRotation * Quaternion.Euler(eulers); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -322,7 +315,6 @@ namespace UnityEngine
 			if (dir != Vector3.zero)
 				rotation = Quaternion.LookRotation(dir, worldUp);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	public sealed class RectTransform : Transform { }
@@ -339,5 +331,4 @@ namespace UnityEngine
 	public sealed class SerializeField : System.Attribute { }
 	public sealed class TooltipAttribute : System.Attribute { public TooltipAttribute(string tooltip) { } }
 	public sealed class RangeAttribute : System.Attribute { public RangeAttribute(float min, float max) { } }
-	public sealed class HeaderAttribute : System.Attribute { public HeaderAttribute(string header) { } }
 }

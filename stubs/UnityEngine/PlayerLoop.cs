@@ -111,7 +111,6 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += FrameTime;
 			foreach (Behaviour b in Snapshot())
 				if (b is MonoBehaviour && awoken.Contains(b) && !started.Contains(b) && b.isActiveAndEnabled)
 				{
@@ -139,7 +138,7 @@ namespace UnityEngine
 			foreach (AsyncOperation op in pendingLoads.ToArray())
 			{
 				op.progress = Mathf.Min(op.progress + 0.3f, 0.9f);
-				if (op.progress >= 0.9f && op.allowSceneActivation && op.frame++ > 0)
+				if (op.progress >= 0.9f && op.frame++ > 0)
 				{
 					pendingLoads.Remove(op);
 					LoadLevel(op.level);

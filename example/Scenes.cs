@@ -425,7 +425,7 @@ public static class Scenes
 		Trigger("MagneticField", null, new Vector3(0, 1.5f, 12), new Vector3(6, 3, 4), typeof(MeshRenderer), typeof(MagneticField)).tag = "MagneticField";
 	}
 
-	// Torch settings, pickups along z 16..40, logs, a UV decal, a notice text and the spare batteries.
+	// Torch settings, pickups along z 16..42 (the objectives at z 30 and 41.5), logs, a UV decal, a notice text and the spare batteries.
 	static void ItemsWorld()
 	{
 		GameObject Pickup(string name, string tag, string id, Vector3 position)
@@ -454,6 +454,8 @@ public static class Scenes
 		Pickup("Adrenaline", "PickupableObject", "adrenaline", new Vector3(0.5f, 1.5f, 25));
 		Pickup("Objective1", "PickupableObject", "objective", new Vector3(-0.5f, 1.5f, 30));
 		Pickup("Objective2", "PickupableObject", "objective", new Vector3(0.5f, 1.5f, 30));
+		for (int i = 3; i <= StaticVariables.howManyObjectives; i++)
+			Pickup("Objective" + i, "PickupableObject", "objective", new Vector3((i - 6) * 0.25f, 1.5f, 41.5f));
 		for (int i = 1; i <= 9; i++)
 		{
 			GameObject log = Pickup("Log [log0" + i + "]", "Log", "", new Vector3(-1 + i * 0.2f, 1.5f, 35));

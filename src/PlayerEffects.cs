@@ -60,6 +60,11 @@ public class PlayerEffects : MonoBehaviour
 		adrenalineEffect.Used();
 	}
 	
+	public void UsedPropranolol()
+	{
+		propranololEffect.Used();
+	}
+	
 	void Update()
 	{
 		Effects();

@@ -16,6 +16,14 @@ public class PlayerPropranololEffect
 	
 	public float pulseAddPerSecond = 5.0f;
 	
+	/// <summary>
+	/// Restarts the full calm-down.
+	/// </summary>
+	public void Used()
+	{
+		_timeDelta = howLongCalmDown;
+	}
+	
 	public void Effect()
 	{
 		if (enabled)

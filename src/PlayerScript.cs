@@ -257,7 +257,7 @@ public class PlayerScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Item 1 is battery, 2 antidote and 4 adrenaline. Item 3 and any other number do nothing.
+	/// Item 1 is battery, 2 antidote, 3 propranolol and 4 adrenaline. Any other number does nothing.
 	/// </summary>
 	public void UseItem(int number) {
 		switch (number) {
@@ -268,6 +268,7 @@ public class PlayerScript : MonoBehaviour {
 				UseAntidote();
 				break;
 			case 3:
+				UsePropranolol();
 				break;
 			case 4:
 				UseAdrenaline();
@@ -293,6 +294,15 @@ public class PlayerScript : MonoBehaviour {
 			_playerInventoryScript.SetNumberOfPUAOs(ID, playerInventory.puao_ID_list[ID].count);
 			_audioSourcePlayerHandItem.PlaySound("Propranolol/Propranolol");
 			_playerEffects.UsedAntidote();
+		}
+	}
+
+	public void UsePropranolol() {
+		if (playerInventory.GetPUAO("propranolol")) {
+			int ID = StaticFunctions.StringIDtoIntID("propranolol");
+			_playerInventoryScript.SetNumberOfPUAOs(ID, playerInventory.puao_ID_list[ID].count);
+			_audioSourcePlayerHandItem.PlaySound("Propranolol/Propranolol");
+			_playerEffects.UsedPropranolol();
 		}
 	}
 
@@ -334,7 +344,7 @@ public class PlayerScript : MonoBehaviour {
 	void OnTriggerEnter(Collider collider) {
 		if (collider.gameObject.tag == "MagneticField") {
 			InMagneticField(collider);
-		} else if (collider.gameObject.tag == "PickupableObject") {
+		} else if (collider.gameObject.tag == "PickupableObject" || collider.gameObject.tag == "Battery" || collider.gameObject.tag == "EnergyCell") {
 			PlayerPickupableObjectController.PickupableObjectInRange(this, collider);
 		} else if(collider.gameObject.tag == "Log") {
 			PlayerPickupableObjectController.LogInRange(this, collider);
@@ -343,21 +353,21 @@ public class PlayerScript : MonoBehaviour {
 	void OnTriggerStay(Collider collider) {
 		if (collider.gameObject.tag == "MagneticField") {
 			InMagneticField(collider);
-		} else if (collider.gameObject.tag == "PickupableObject") {
+		} else if (collider.gameObject.tag == "PickupableObject" || collider.gameObject.tag == "Battery" || collider.gameObject.tag == "EnergyCell") {
 			PlayerPickupableObjectController.PickupableObjectInRange(this, collider);
 		} else if(collider.gameObject.tag == "Log") {
 			PlayerPickupableObjectController.LogInRange(this, collider);
 		}
 	}
 	/// <summary>
-	/// Leaving only turns the glow off. Both tags require a PickUpAbleObject component.
+	/// Leaving only turns the glow off. Pickupable and log tags require a PickUpAbleObject component.
 	/// </summary>
 	void OnTriggerExit(Collider collider) {
 		if (collider.gameObject.tag == "MagneticField") {
 			OutOfMagneticField(collider);
 		}
 		
-		if (collider.gameObject.tag == "PickupableObject") {
+		if (collider.gameObject.tag == "PickupableObject" || collider.gameObject.tag == "Battery" || collider.gameObject.tag == "EnergyCell") {
 			PickUpAbleObject tmp = collider.GetComponent<PickUpAbleObject>();
 			tmp.GlowInRange(false);
 		}

@@ -92,6 +92,53 @@ public class InventoryTests
 	}
 
 	[Fact]
+	public void PropranololLowersPulseForItsCalmDownThenItReturns()
+	{
+		Load();
+		At(23.5f);
+		Play.Hold(1, "Use");
+		Play.Frames(10);
+		Assert.Equal("1", Text(Bar + "3/Text"));
+		int rest = int.Parse(Hud.Text("HeartbeatRate"));
+		Play.Hold(1, "Use_Propranolol");
+		Assert.Equal("0", Text(Bar + "3/Text"));
+		Play.Frames(150);
+		Assert.InRange(int.Parse(Hud.Text("HeartbeatRate")), rest - 23, rest - 21);
+		Play.Frames(250);
+		Assert.Equal(rest, int.Parse(Hud.Text("HeartbeatRate")));
+		Play.Hold(1, "Use_Propranolol");
+		Play.Frames(50);
+		Assert.Equal(rest, int.Parse(Hud.Text("HeartbeatRate")));
+	}
+
+	[Fact]
+	public void SpareBatteryAndEnergyCellLeftBySpawnArePickedUpHiddenOnesAreNot()
+	{
+		Load();
+		void Before(GameObject spare)
+		{
+			player.transform.position = spare.transform.position + new Vector3(0, 0, -2.3f);
+			Play.Frames(1);
+		}
+		string count = "0";
+		foreach (string tag in new[] { "Battery", "EnergyCell" })
+		{
+			GameObject[] spares = GameObject.FindGameObjectsWithTag(tag);
+			Before(spares.First(b => !b.GetComponent<Collider>().enabled));
+			Play.Hold(1, "Use");
+			Assert.Equal(count, Text(Bar + "1/Text"));
+			GameObject left = spares.Single(b => b.GetComponent<Collider>().enabled);
+			Before(left);
+			Assert.Equal(Color.yellow, Glow(left.name));
+			PlayerLoop.TakePlayed();
+			Play.Hold(1, "Use");
+			count = (int.Parse(count) + 1).ToString();
+			Assert.Equal(count, Text(Bar + "1/Text"));
+			Assert.Contains(PlayerLoop.TakePlayed(), p => p.source.gameObject == left);
+		}
+	}
+
+	[Fact]
 	public void InventoryOpensLogScreenAndBlocksPlay()
 	{
 		Load();

@@ -58,6 +58,35 @@ public class KeypadTests
 		Assert.Empty(PlayerLoop.errors);
 	}
 
+	[Fact]
+	public void NineObjectivesCollectedOnFootGiveTheCodeThatWinsAfterAWrongOne()
+	{
+		Load(0);
+		foreach (int frames in new[] { 165, 55 })
+		{
+			Play.Hold(frames, "Vertical=1");
+			Play.Frames(20);
+			Play.Hold(1, "Use");
+		}
+		Assert.Equal("9/9", Hud.Text("ObjectivesCount"));
+		Play.Hold(85, "Vertical=1");
+		Play.Frames(20);
+		string code = Play.Get<Text>("Computer/Screen").text;
+		Use();
+		Type("1111");
+		Play.Hold(1, "Return");
+		Play.Frames(1);
+		Assert.Equal("", Field);
+		Assert.False(Play.Find("MainGameObject/EndGame").activeSelf);
+		Type(code);
+		Play.Hold(1, "Return");
+		Assert.Equal("The end", Play.Get<Text>("MainGameObject/EndGame/EndText").text);
+		Assert.True(Play.Find("MainGameObject/EndGame").activeSelf);
+		Play.Frames(1);
+		Play.Hold(1, "Escape");
+		Assert.Equal(CursorLockMode.None, Cursor.lockState);
+	}
+
 	[Theory]
 	[InlineData(55.7f, 0, false)]
 	[InlineData(56.7f, 90, false)]

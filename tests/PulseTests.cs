@@ -122,6 +122,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void PausedGameSendsNoTriggerEvents()
+	{
+		Play.Load("Level");
+		Play.Hold(1, "Escape");
+		Hud.P.transform.position = new Vector3(0, 1, 12);
+		Play.Frames(2);
+		Assert.False(Hud.P.isInMagneticField);
+		Play.Hold(1, "Escape");
+		Play.Frames(1);
+		Assert.True(Hud.P.isInMagneticField);
+	}
+
+	[Fact]
 	public void EscapeFromOptionsGoesBackToMainPanel()
 	{
 		Play.Load("Level");

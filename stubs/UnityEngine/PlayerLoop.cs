@@ -120,8 +120,10 @@ namespace UnityEngine
 						((MonoBehaviour)b).StartCoroutine(routine);
 				}
 			if (Time.timeScale != 0)
+			{
 				Each("FixedUpdate");
-			Physics.Simulate();
+				Physics.Simulate();
+			}
 			if (clicked != null && clicked.activeInHierarchy && clicked.GetComponent<Collider>() is Collider hit && hit.enabled)
 				Send(clicked, "OnMouseDown", null);
 			clicked = null;

@@ -1,6 +1,7 @@
 // Plays the RAIN behaviour tree's part for the rig it sits on, as far as typed input asks:
 // "send PATH Run ActionName" starts that action on the rig's AI, executes it each frame while it
-// is running, then stops it. It does nothing until sent.
+// is running, then stops it. Its detect node, when given an item, writes the Player into that
+// working-memory item each frame while the player is within detectRange of the AI's body, else null.
 using RAIN.Action;
 using RAIN.Core;
 using UnityEngine;
@@ -8,6 +9,8 @@ using UnityEngine;
 public class RainActionRunner : MonoBehaviour
 {
 	RAINAction _action;
+	public string detectItem;
+	public float detectRange;
 
 	void Run(string name)
 	{
@@ -23,9 +26,15 @@ public class RainActionRunner : MonoBehaviour
 
 	void Update()
 	{
-		if (_action != null && _action.Execute(GetComponent<AIRig>().AI) != RAINAction.ActionResult.RUNNING)
+		AI ai = GetComponent<AIRig>().AI;
+		if (!string.IsNullOrEmpty(detectItem))
 		{
-			_action.Stop(GetComponent<AIRig>().AI);
+			GameObject player = GameObject.FindGameObjectWithTag("Player");
+			ai.WorkingMemory.SetItem<Object>(detectItem, Vector3.Distance(player.transform.position, ai.Kinematic.Position) <= detectRange ? player : null);
+		}
+		if (_action != null && _action.Execute(ai) != RAINAction.ActionResult.RUNNING)
+		{
+			_action.Stop(ai);
 			_action = null;
 		}
 	}

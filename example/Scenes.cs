@@ -409,6 +409,8 @@ public static class Scenes
 		AIEnemyBehaviour behaviour = enemy.GetComponent<AIEnemyBehaviour>();
 		behaviour.creature = Make("Creature", enemy.transform, typeof(Animator), typeof(MeshRenderer));
 		behaviour.aiRig = Make("AI", enemy.transform, typeof(AIRig), typeof(RainActionRunner));
+		behaviour.aiRig.GetComponent<RainActionRunner>().detectItem = "phantarukIsClose";
+		behaviour.aiRig.GetComponent<RainActionRunner>().detectRange = 10;
 		foreach (AudioMovableScript.AudioSourceEnum sound in new[] { AudioMovableScript.AudioSourceEnum.EnemyFeet, AudioMovableScript.AudioSourceEnum.EnemyGeneral, AudioMovableScript.AudioSourceEnum.EnemyHandItem })
 			Make(sound.ToString(), enemy.transform, typeof(AudioMovableScript)).GetComponent<AudioMovableScript>().audioSourceEnum = sound;
 

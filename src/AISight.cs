@@ -38,7 +38,8 @@ public class AISight : MonoBehaviour
     }
 
     /// <summary>
-    /// This sets the same enemyIsClose flag that AIEnemyBehaviour also writes.
+    /// This sets the same enemyIsClose flag that AIEnemyBehaviour also writes, and keeps the
+    /// enemy from vanishing while it is set.
     /// </summary>
     private void OnTriggerEnter(Collider collider)
     {
@@ -46,6 +47,7 @@ public class AISight : MonoBehaviour
         {
             inRangeOfHearing = true;
             _playerEffects.damageEffect.enemyIsClose = true;
+            GetComponentInParent<AIMovement>().CanDisappear(false);
         }
     }
 
@@ -98,6 +100,7 @@ public class AISight : MonoBehaviour
         {
             inRangeOfHearing = false;
             _playerEffects.damageEffect.enemyIsClose = false;
+            GetComponentInParent<AIMovement>().CanDisappear(true);
         }
     }
 	

@@ -162,6 +162,21 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ItStaysWhileThePlayerIsInItsSightTriggerAndHidesOnItsTimerAfter()
+	{
+		Start(0, 108);
+		Ai.canMove = false;
+		Ai.AISpawnSystem.timeOfLife = 1;
+		Play.Frames(100);
+		Assert.True(Ai.GetComponent<Renderer>().enabled);
+		Put(0, 90);
+		Play.Frames(45);
+		Assert.True(Ai.GetComponent<Renderer>().enabled);
+		Play.Frames(10);
+		Assert.False(Ai.GetComponent<Renderer>().enabled);
+	}
+
+	[Fact]
 	public void AfterItsLifeItHidesAndReappearsAtTheFurthestHiddenNode()
 	{
 		Play.Load("Level");

@@ -85,18 +85,18 @@ public class RainEnemyTests
 	}
 
 	[Fact]
-	public void CloseEnemyStaysAndMarksPresence()
+	public void WalkingUpRaisesPresenceAndKeepsItShownWalkingAwayEndsBoth()
 	{
 		Spawned(0.5f);
 		PlayerEffects effects = Play.Get<PlayerEffects>("Player");
-		Memory.SetItem<Object>("phantarukIsClose", Play.Find("Player"));
+		Assert.False(effects.damageEffect.enemyIsClose);
+		Play.Find("Player").transform.position = Enemy.transform.position + new Vector3(0, -1.75f, -5);
 		Play.Frames(40);
 		Assert.True(effects.damageEffect.enemyIsClose);
 		Assert.True(Enemy._aiEnemySpawnSystem.isVisible);
-		// Fed the real distance (over 20 units), the presence is nil.
-		Assert.Equal(0f, effects.damageEffect.presenceEffect.GetEffect());
+		Assert.True(Hud.Overlay(1) > 0 && Hud.Blur > 0);
 
-		Memory.SetItem<Object>("phantarukIsClose", null);
+		Play.Find("Player").transform.position = new Vector3(0, 1, 0);
 		Play.Frames(20);
 		Assert.False(effects.damageEffect.enemyIsClose);
 		Assert.True(Enemy._aiEnemySpawnSystem.isVisible);

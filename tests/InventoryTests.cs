@@ -98,17 +98,18 @@ public class InventoryTests
 		At(23.5f);
 		Play.Hold(1, "Use");
 		Play.Frames(10);
+		int Rate() => int.Parse(Hud.Text("HeartbeatRate"));
 		Assert.Equal("1", Text(Bar + "3/Text"));
-		int rest = int.Parse(Hud.Text("HeartbeatRate"));
+		int rest = Rate();
 		Play.Hold(1, "Use_Propranolol");
 		Assert.Equal("0", Text(Bar + "3/Text"));
 		Play.Frames(150);
-		Assert.InRange(int.Parse(Hud.Text("HeartbeatRate")), rest - 23, rest - 21);
+		Assert.InRange(Rate(), rest - 23, rest - 21);
 		Play.Frames(250);
-		Assert.Equal(rest, int.Parse(Hud.Text("HeartbeatRate")));
+		Assert.Equal(rest, Rate());
 		Play.Hold(1, "Use_Propranolol");
 		Play.Frames(50);
-		Assert.Equal(rest, int.Parse(Hud.Text("HeartbeatRate")));
+		Assert.Equal(rest, Rate());
 	}
 
 	[Fact]
@@ -120,20 +121,20 @@ public class InventoryTests
 			player.transform.position = spare.transform.position + new Vector3(0, 0, -2.3f);
 			Play.Frames(1);
 		}
-		string count = "0";
+		int picked = 0;
 		foreach (string tag in new[] { "Battery", "EnergyCell" })
 		{
 			GameObject[] spares = GameObject.FindGameObjectsWithTag(tag);
 			Before(spares.First(b => !b.GetComponent<Collider>().enabled));
 			Play.Hold(1, "Use");
-			Assert.Equal(count, Text(Bar + "1/Text"));
+			Assert.Equal(picked.ToString(), Text(Bar + "1/Text"));
 			GameObject left = spares.Single(b => b.GetComponent<Collider>().enabled);
 			Before(left);
 			Assert.Equal(Color.yellow, Glow(left.name));
 			PlayerLoop.TakePlayed();
 			Play.Hold(1, "Use");
-			count = (int.Parse(count) + 1).ToString();
-			Assert.Equal(count, Text(Bar + "1/Text"));
+			picked++;
+			Assert.Equal(picked.ToString(), Text(Bar + "1/Text"));
 			Assert.Contains(PlayerLoop.TakePlayed(), p => p.source.gameObject == left);
 		}
 	}

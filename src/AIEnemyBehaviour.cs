@@ -24,21 +24,22 @@ public class AIEnemyBehaviour : MonoBehaviour
 	float _attackLength = 0;
 
 	/// <summary>
-	/// enemyIsClose and canDisappear change together, and only on a transition, so a visible enemy
-	/// near the player never despawns.
+	/// enemyIsClose changes only on a transition, since other enemies write it too; canDisappear
+	/// follows this enemy's own close check every frame, so a visible enemy near the player never
+	/// despawns.
 	/// </summary>
 	private void PresenceAndAttack () {
 		if (_aiEnemySpawnSystem.isVisible) {
 			if (_aiRig.AI.WorkingMemory.GetItem<Object> ("phantarukIsClose") != null) {
 				if (!_playerEffects.damageEffect.enemyIsClose) {
 					_playerEffects.damageEffect.enemyIsClose = true;
-					_aiEnemySpawnSystem.canDisappear = false;
 				}
+				_aiEnemySpawnSystem.canDisappear = false;
 			} else {
 				if (_playerEffects.damageEffect.enemyIsClose) {
 					_playerEffects.damageEffect.enemyIsClose = false;
-					_aiEnemySpawnSystem.canDisappear = true;
 				}
+				_aiEnemySpawnSystem.canDisappear = true;
 			}
 			if (_playerEffects.damageEffect.enemyIsClose) {
 				_playerEffects.damageEffect.presenceEffect.distanceFromEnemy = (_playerEffects.transform.position - transform.position).magnitude;
@@ -143,12 +144,14 @@ public class AIEnemyBehaviour : MonoBehaviour
 		if (value) {
 			WaypointSet wayNet = NavigationManager.Instance.GetWaypointSet("WanderNet");
 			bool check=false;
+			int tries=0;
 			int waypointID;
 			Vector3 position;
 			// Each try places a point 15 to 25 units from the player on x and z with random signs,
 			// snaps it to the nearest WanderNet waypoint, and raises it 2.75. It retries until the
 			// ray to the player hits something not tagged Player; a ray that hits nothing also
-			// retries.
+			// retries. After 100 tries the last waypoint is taken, so a player in sight of every
+			// waypoint does not freeze the game.
 			do {
 				Vector3 tempPosition = _playerEffects.transform.position;
 				tempPosition.x += Random.Range(15f, 25f)*(Random.Range(0,2)==1?1.0f:-1.0f);
@@ -163,7 +166,7 @@ public class AIEnemyBehaviour : MonoBehaviour
 					}
 				}
 
-			} while (!check);
+			} while (!check && ++tries < 100);
 			// The move target is the waypoint itself, and the body is placed 2.75 above it.
 			_aiRig.AI.WorkingMemory.SetItem<Vector3> ("varMoveTo", position);
 			position.y += 2.75f;

@@ -39,7 +39,10 @@ public class AIStatesFollowing : AIStates
 			if (aiSight.IsPlayerHearable(aiMovement))
 				aiMovement.aiStates = new AIStatesLooking(aiMovement, true);
 			else if (!aiSight.IsPlayerHearable(aiMovement)) 
+			{
+				aiMovement.animator.SetBool("CanRun", false);
 				aiMovement.aiStates = new AIStatesPatrolling(aiMovement);
+			}
 		}
 		else
 		{
@@ -84,9 +87,11 @@ public class AIStatesFollowing : AIStates
 					}
 				}
 			}
-			else if (StaticFunctions.Vec3MagWithoutY(enemyPosition, playerPosition) >= 3f && aiMovement.navMeshAgent.velocity == Vector3.zero)
+			else if (StaticFunctions.Vec3MagWithoutY(enemyPosition, playerPosition) >= 3f)
 			{
 				aiMovement.animator.SetBool("CanAttack", false);
+				// The destination follows the player on every step, also while the agent is
+				// still walking to an older one.
                 
 				aiMovement.navMeshAgent.destination = playerPosition;
 				aiMovement.Sound("run");

@@ -59,6 +59,7 @@ public class AIStatesLooking : AIStates
 		//if we see the player change our state
 		if (aiSight.PlayerInSight)
 		{
+			aiMovement.animator.SetBool("ShouldIdle", false);
 			aiMovement.aiStates = new AIStatesFollowing(aiMovement);
 			return;
 		}
@@ -94,6 +95,7 @@ public class AIStatesLooking : AIStates
 					aiMovement.currentTarget = i == 0 ? _PointClosestDisappearance : _PointLastDisappearance;
 					aiMovement.lastPos = i == 0 ? _PointLastDisappearance.transform.position : _PointClosestDisappearance.transform.position;
 
+					aiMovement.animator.SetBool("ShouldIdle", false);
 					aiMovement.aiStates = new AIStatesPatrolling(aiMovement);
 				}
 				else

@@ -86,11 +86,14 @@ public class PathNode : MonoBehaviour
         //then run start
         CheckIntegration();
 
-        Vector3 pos = transform.position;
         // Runs after CheckIntegration in Start, so neighbour rays in Awake used the unlowered
-        // position.
-        pos.y = pos.y - 0.75f;
-        transform.position = pos;
+        // position. Only while playing: in the editor the node would sink again on every start.
+        if (Application.isPlaying)
+        {
+            Vector3 pos = transform.position;
+            pos.y = pos.y - 0.75f;
+            transform.position = pos;
+        }
     }
 
     //draw debug lines
@@ -217,8 +220,8 @@ public class PathNode : MonoBehaviour
         {
             RaycastHit rayHit;
             float currentPosition = (this.gameObject.transform.position - pathNode.transform.position).magnitude;
-            //see if a path to the pathnode doesn't collide with the player
-            if (Physics.Raycast(pathNode.transform.position, this.gameObject.transform.position - pathNode.transform.position, out rayHit))
+            //see if the player is hidden from the pathnode
+            if (Physics.Raycast(pathNode.transform.position, playerPosition - pathNode.transform.position, out rayHit))
             {
                 if (rayHit.collider.tag != "Player" && currentPosition > furthestPosition)
                 {

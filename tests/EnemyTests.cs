@@ -124,6 +124,18 @@ public class EnemyTests
 		Assert.False(pulse.isAlive);
 	}
 
+	[Fact]
+	public void FollowingHeadsForWhereThePlayerIsNowWhileStillWalking()
+	{
+		Start(0, 112.5f);
+		Play.Frames(2);
+		Put(5, 113);
+		Play.Frames(1);
+		Assert.IsType<AIStatesFollowing>(Ai.aiStates);
+		Assert.NotEqual(Vector3.zero, Ai.navMeshAgent.velocity);
+		Assert.Equal(new Vector3(5, 1, 113), Ai.navMeshAgent.destination);
+	}
+
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -174,6 +186,15 @@ public class EnemyTests
 		Assert.True(Ai.GetComponent<Renderer>().enabled);
 		Play.Frames(10);
 		Assert.False(Ai.GetComponent<Renderer>().enabled);
+	}
+
+	[Fact]
+	public void FurthestUnseenNeighbourIsOneThePlayerCannotSee()
+	{
+		Play.Load("Level");
+		Put(0, 95);
+		Play.Frames(1);
+		Assert.Equal(Node("D"), Node("C").GetComponent<PathNode>().GetFurthestUnseenPathNodeFrom(new Vector3(0, 1, 95)));
 	}
 
 	[Fact]

@@ -84,14 +84,19 @@ public class RainEnemyTests
 		Assert.Equal(-20f, Enemy.transform.position.x);
 	}
 
-	[Fact]
-	public void WalkingUpRaisesPresenceAndKeepsItShownWalkingAwayEndsBoth()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void WalkingUpRaisesPresenceAndKeepsItShownWalkingAwayEndsBoth(bool sightTriggerFirst)
 	{
 		Spawned(0.5f);
 		PlayerEffects effects = Play.Get<PlayerEffects>("Player");
 		Assert.False(effects.damageEffect.enemyIsClose);
 		Play.Find("Player").transform.position = Enemy.transform.position + new Vector3(0, -1.75f, -5);
-		Play.Frames(40);
+		Play.Frames(1);
+		// As a path-node enemy's sight trigger does in the physics step before this enemy's check.
+		effects.damageEffect.enemyIsClose = sightTriggerFirst;
+		Play.Frames(39);
 		Assert.True(effects.damageEffect.enemyIsClose);
 		Assert.True(Enemy._aiEnemySpawnSystem.isVisible);
 		Assert.True(Hud.Overlay(1) > 0 && Hud.Blur > 0);
@@ -102,6 +107,22 @@ public class RainEnemyTests
 		Assert.True(Enemy._aiEnemySpawnSystem.isVisible);
 		Play.Frames(10);
 		Assert.False(Enemy._aiEnemySpawnSystem.isVisible);
+	}
+
+	[Fact]
+	public void SpawnEndsOnAWaypointWhenThePlayerSeesThemAll()
+	{
+		Play.Load("Level");
+		Play.Frames(1);
+		foreach (GameObject go in PlayerLoop.Objects)
+			if (go.transform.parent == null && go.name != "Player" && go.name != "Enemy(RAIN)" && go.name != "WanderNet")
+				go.SetActive(false);
+		Play.Find("Player/WaypointTrigger").SetActive(false);
+		Assert.True(System.Threading.Tasks.Task.Run(() => Enemy.SetEnemyActive(true)).Wait(10000));
+		var set = NavigationManager.Instance.GetWaypointSet("WanderNet");
+		Vector3 target = Memory.GetItem<Vector3>("varMoveTo");
+		Assert.Equal(target, set.Graph.GetNode(set.GetClosestWaypointIndex(target)).Localize());
+		Assert.Equal(target + Vector3.up * 2.75f, Enemy.transform.position);
 	}
 
 	[Fact]

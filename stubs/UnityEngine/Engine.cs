@@ -8,6 +8,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
+		public static bool isPlaying { get { return true; } }
 		public static void LoadLevel(string name) { PlayerLoop.LoadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return PlayerLoop.LoadLevelAsync(name); }
 		public static void Quit() { PlayerLoop.quitRequested = true; }

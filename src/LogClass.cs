@@ -87,6 +87,7 @@ public class LogClass
 		
 		string text = sr.text;
 		int firstLineEnd = text.IndexOf('\n');
+		currentSubject = text.Substring(0, firstLineEnd);
 		currentBody = text.Substring(firstLineEnd + 1);
 	}
 

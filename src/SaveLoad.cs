@@ -42,7 +42,7 @@ public class SaveLoad {
 		SaveData data = new SaveData();
 		if(File.Exists (filePath))
 		{
-			FileStream fileStream = File.Open (filePath, FileMode.Open);
+			using FileStream fileStream = File.Open (filePath, FileMode.Open);
 			BinaryFormatter formatter= new BinaryFormatter()
 			{
 				Binder = new VersionDeserializationBinder()

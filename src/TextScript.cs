@@ -115,8 +115,9 @@ public class TextScript : MonoBehaviour {
 							else _textLines[i] = str;
 						}
 					} catch (FormatException e) {
-						// On a bad count _textLines stays null.
+						// On a bad count no body lines are shown.
 						Debug.LogError(e.Message);
+						_textLines = new string[0];
 					}
 				}
 			}

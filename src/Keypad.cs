@@ -38,6 +38,10 @@ public class Keypad : MonoBehaviour
 
 	private bool _wasActivated;
 	private bool _canUse = true;
+	// Set while this keypad, not another one, is in use, so only it takes the typed keys.
+	private bool _inUse;
+	// The player's collider while it is inside the trigger.
+	private Collider _playerInTrigger;
 
 	KeypadButtons[] _keypadButtons;
 
@@ -94,10 +98,14 @@ public class Keypad : MonoBehaviour
 
 	void Update ()
 	{
+		// Use and Escape are read once a frame here, not in a physics callback, which a frame may
+		// run no times or several times; as there, not while the game is paused.
+		if (_playerInTrigger != null && Time.timeScale > 0)
+			UseOrLeave(_playerInTrigger);
 
 		if (_playerScript != null)
 		{
-			if(_playerScript.isUsingKeypad)
+			if(_playerScript.isUsingKeypad && _inUse)
 			{
 				//key pressing
 				if (Input.GetKeyDown(KeyCode.Alpha0) || Input.GetKeyDown(KeyCode.Keypad0))
@@ -192,6 +200,7 @@ public class Keypad : MonoBehaviour
     {
         _transition = true;
         _playerScript.isUsingKeypad = true;
+        _inUse = true;
 
 		//disable components
 		_playerCamera.GetComponent<ObjectSwinging>().enabled = false;
@@ -296,12 +305,25 @@ public class Keypad : MonoBehaviour
 		// retrigger on exit.
 		yield return new WaitForSeconds(0.5f);
         _playerScript.isUsingKeypad = false;
+        _inUse = false;
         _transition = false;
 
 		yield return null;
     }
 	
-	void OnTriggerStay(Collider other)
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "Player")
+			_playerInTrigger = other;
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		if (other.tag == "Player")
+			_playerInTrigger = null;
+	}
+
+	void UseOrLeave(Collider other)
     {
 		if(other.tag == "Player" && _canUse)
         {
@@ -320,7 +342,7 @@ public class Keypad : MonoBehaviour
 					}
 
 				}
-				else if (Input.GetButtonDown("Escape") && _transition == false)
+				else if (_inUse && Input.GetButtonDown("Escape") && _transition == false)
 				{
 					StartCoroutine(StopUsingKeypad());
 				}

@@ -12,6 +12,9 @@ public class LiftControls : MonoBehaviour {
     public bool wasUpper = false;
 
     private LiftScript _liftScript;
+    // True while the player is inside the trigger; Use is read in Update, once a frame, and not
+    // while the game is paused.
+    private bool _playerInTrigger;
 
     // Use this for initialization
     void Awake() {
@@ -23,7 +26,9 @@ public class LiftControls : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-	
+        if (_playerInTrigger && Time.timeScale > 0) {
+            CheckIsInView(Camera.main.WorldToScreenPoint(transform.position));
+        }
 	}
 
     void CheckIsInView(Vector3 screenPos) {
@@ -36,13 +41,19 @@ public class LiftControls : MonoBehaviour {
 
     void OnTriggerEnter(Collider other) {
         if (other.tag == "Player") {
-            CheckIsInView(Camera.main.WorldToScreenPoint(transform.position));
+            _playerInTrigger = true;
         }
     }
 
     void OnTriggerStay(Collider other) {
         if (other.tag == "Player") {
-            CheckIsInView(Camera.main.WorldToScreenPoint(transform.position));
+            _playerInTrigger = true;
+        }
+    }
+
+    void OnTriggerExit(Collider other) {
+        if (other.tag == "Player") {
+            _playerInTrigger = false;
         }
     }
 }

@@ -97,9 +97,11 @@ public class MusicScript : MonoBehaviour {
                 break;
         }
 
-        // Only the clip is changed here. It starts only when Update finds the source silent with a
-        // volume above 0, but that branch replaces the clip again.
-        _secondAudioSource.clip = Resources.Load<AudioClip>(path + curMusicName);
+        // Only the clip is changed here, and not for situation music, which keeps the presence
+        // track playing. It starts only when Update finds the source silent with a volume above 0,
+        // but that branch replaces the clip again.
+        if (type != MusicType.Situation)
+            _secondAudioSource.clip = Resources.Load<AudioClip>(path + curMusicName);
 
     }
 }

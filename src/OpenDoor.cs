@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sliding door that opens while the player or enemy is in its trigger. It stays open howLongOpened
-/// seconds after the last entry, then closes. The children are the door panels.
+/// seconds after the last one leaves, then closes. The children are the door panels.
 /// </summary>
 [ExecuteInEditMode]
 public class OpenDoor : MonoBehaviour {
@@ -146,14 +146,14 @@ public class OpenDoor : MonoBehaviour {
         Vector3 whatTranslate = Vector3.zero;
 
         // A double door needs at least two children. The panels move apart along the chosen axis,
-        // and the side each panel goes to depends on their current order.
+        // and the side each panel goes to depends on their current order along that axis.
         if (doubleDoor) {
             switch (whichWay) {
                 case WhichWay.DoubleUpDown: whatTranslate.y = howFarOpen * progress; break;
                 case WhichWay.DoubleRightLeft: whatTranslate.x = howFarOpen * progress; break;
             }
-            if (_childrenTransforms[0].localPosition.x >= _childrenTransforms[1].localPosition.x ||
-                _childrenTransforms[0].localPosition.y >= _childrenTransforms[1].localPosition.y) {
+            if (whichWay == WhichWay.DoubleRightLeft ? _childrenTransforms[0].localPosition.x <= _childrenTransforms[1].localPosition.x :
+                _childrenTransforms[0].localPosition.y <= _childrenTransforms[1].localPosition.y) {
                 _childrenTransforms[0].localPosition = _basePositions[0] - whatTranslate;
                 _childrenTransforms[1].localPosition = _basePositions[1] + whatTranslate;
             } else {
@@ -187,7 +187,14 @@ public class OpenDoor : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Someone still inside keeps the door open after another one leaves.
+    /// </summary>
     void OnTriggerStay(Collider collider) {
+        if (collider.tag == "Player" || collider.tag == "Enemy") {
+            _openDelta = howLongOpened;
+            this._state = State.Opening;
+        }
     }
 
     void OnTriggerExit(Collider collider) {

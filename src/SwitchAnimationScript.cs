@@ -14,6 +14,9 @@ public class SwitchAnimationScript : MonoBehaviour {
     private Animation _animation;
     private bool _used = false;
     private bool _isLooping = false;
+    // The player's collider while it is inside the trigger; Use is read in Update, once a frame,
+    // and not while the game is paused.
+    private Collider _playerInTrigger;
 
 	// Use this for initialization
 	void Start () {
@@ -34,7 +37,25 @@ public class SwitchAnimationScript : MonoBehaviour {
 
     }
 
-	void OnTriggerStay (Collider collider) {
+    void Update () {
+        if (_playerInTrigger != null && Time.timeScale > 0) {
+            UseSwitch(_playerInTrigger);
+        }
+    }
+
+    void OnTriggerEnter (Collider collider) {
+        if (collider.tag == "Player") {
+            _playerInTrigger = collider;
+        }
+    }
+
+    void OnTriggerExit (Collider collider) {
+        if (collider.tag == "Player") {
+            _playerInTrigger = null;
+        }
+    }
+
+	void UseSwitch (Collider collider) {
         if(collider.tag == "Player") {
             Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
 

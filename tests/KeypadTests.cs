@@ -136,6 +136,25 @@ public class KeypadTests
 	}
 
 	[Fact]
+	public void AnotherKeypadWithTheSameCodeIgnoresTheKeysTypedHere()
+	{
+		Load();
+		GameObject other = Scenes.Sphere("Keypad2", null, new Vector3(10, 1.6f, 57.5f), 2f);
+		Scenes.Label("KeypadText", Scenes.Make("KeypadField", other.transform).transform);
+		Keypad second = other.AddComponent<Keypad>();
+		second.code = pad.code;
+		second.objectsToSwitchOff = new GameObject[0];
+		second.objectsToSwitchOn = new[] { Scenes.Make("Lamp2", null) };
+		second.objectsToSwitchOn[0].SetActive(false);
+		Use();
+		Type(pad.code);
+		Play.Hold(1, "Return");
+		Assert.Equal("Accept", Field);
+		Assert.Equal("", Play.Get<Text>("Keypad2/KeypadField/KeypadText").text);
+		Assert.False(Play.Find("Lamp2").activeSelf);
+	}
+
+	[Fact]
 	public void AcceptedKeypadSwitchesOnceAndCannotBeUsedAgain()
 	{
 		Load();

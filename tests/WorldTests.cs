@@ -44,6 +44,18 @@ public class WorldTests
 		Assert.Equal(new[] { "DoorPneumaticStart", "DoorPneumaticEnd" }, Played("SlidingDoor"));
 	}
 
+	[Fact]
+	public void DoubleDoorOpensApartWhicheverPanelComesFirst()
+	{
+		Play.Load("Level");
+		Transform first = Play.Find("SlidingDoor/PanelLeft").transform, second = Play.Find("SlidingDoor/PanelRight").transform;
+		first.localPosition = new Vector3(0.75f, 0, 0);
+		second.localPosition = new Vector3(-0.75f, 0, 0);
+		Put(0, 1, 44, 60);
+		Assert.Equal(2.25f, first.localPosition.x, 4);
+		Assert.Equal(-2.25f, second.localPosition.x, 4);
+	}
+
 	[Theory]
 	[InlineData(OpenDoor.WhichWay.Left, -1, 0)]
 	[InlineData(OpenDoor.WhichWay.Right, 1, 0)]

@@ -31,6 +31,7 @@ public class AudioMovableSourcePlayerGeneral : AudioMovableSourceType {
                 break;
             default:                
                 path = "Normal";
+                sourceType = "BreathNormal";
                 deltaMax = 3.0f;
                 break;
         }

@@ -74,5 +74,14 @@ public class PlayerDamageEffect
 				_motionBlur.blurAmount = (presenceDelta * blurEffect.blurStrengthPresence);
 			}
 		}
+		else
+		{
+			// With no enemy close the presence overlay and blur go back to rest.
+			_presenceOverlay.intensity = 0;
+			if (blurEffect.isHitEffectActive == false)
+			{
+				_motionBlur.blurAmount = 0;
+			}
+		}
 	}
 }

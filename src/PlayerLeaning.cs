@@ -131,8 +131,8 @@ public class PlayerLeaning : MonoBehaviour
     {
         if (_leanDelta > 0.0f)
         {
-            // The lean is undone at the same rate it was applied.
-            _leanDelta -= Time.deltaTime/howFastLeans;
+            // The lean is undone over howFastUnLeans seconds.
+            _leanDelta -= Time.deltaTime/howFastUnLeans;
         }
         if (_leanDelta < 0.0f)
         {

@@ -557,9 +557,13 @@ public class PlayerMotorCrouching
             {
                 isCrouching = true;
                 locScale.y = crouchHeight * baseHeight;
-                // Applied every grounded step, for example cutting horizontal speed to 40 percent.
-                velocity.x *= crouchSpeed;
-                velocity.z *= crouchSpeed;
+                // Applied every grounded step, for example holding horizontal speed to 40 percent
+                // of the speed in the input's direction. A cap, so it does not compound on the
+                // velocity carried from the step before.
+                float crouchMaxSpeed = crouchSpeed * playerMotor.MaxSpeedInDirection(playerMotor.transform.InverseTransformDirection(playerMotor.inputMoveDirection));
+                Vector3 horizontal = Vector3.ClampMagnitude(new Vector3(velocity.x, 0, velocity.z), crouchMaxSpeed);
+                velocity.x = horizontal.x;
+                velocity.z = horizontal.z;
             }
             else if (!playerMotor.pressedCrouch && isCrouching && canUncrouch)
             {
@@ -631,7 +635,7 @@ public class PlayerMotorSprinting
             isSprinting = false;
         }
       
-        if (playerMotor.pressedSprint && canSprint && !playerMotor.playerMotorCrouching.isCrouching && !playerMotor.pressedCrouch)
+        if (playerMotor.pressedSprint && canSprint && !playerMotor.playerMotorCrouching.isCrouching && !playerMotor.pressedCrouch && isEnabled && playerMotor.canControl)
         {
             isSprinting = true;
             if (!playerMotor.IsStaminaBoostActive())

@@ -19,8 +19,8 @@ public static class PlayerPickupableObjectController
                     puao.GlowInRange(true);
                 }
                 // GetButtonDown holds for the whole frame, so every collider checked in that frame
-                // sees the same press.
-                if (Input.GetButtonDown("Use"))
+                // sees the same press. Only an object with a pickup component is collected.
+                if (Input.GetButtonDown("Use") && puao != null)
                 {
                     // The object is only hidden and its sound played if the inventory accepts it.
                     if (_playerScript.AddPUAOtoInventory(puao.PUAO_ID))
@@ -51,7 +51,7 @@ public static class PlayerPickupableObjectController
                 {
                     puao.GlowInRange(true);
                 }
-                if (Input.GetButtonDown("Use"))
+                if (Input.GetButtonDown("Use") && puao != null)
                 {
                     // The log is always added and hidden, with no accept check, and the collider
                     // needs a LogObject.

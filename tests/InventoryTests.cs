@@ -37,6 +37,11 @@ public class InventoryTests
 		At(10);
 		Assert.Equal(Color.black, Glow("Battery1"));
 		At(18);
+		// Colliders with a pickup's or a log's tag but no pickup component are passed over.
+		Scenes.Sphere("Bare", null, new Vector3(0, 1.5f, 20), 2f).tag = "PickupableObject";
+		GameObject log = Scenes.Sphere("BareLog", null, new Vector3(0, 1.5f, 20), 2f);
+		log.tag = "Log";
+		log.AddComponent<LogObject>().logTextObject = Resources.Load<TextAsset>("[ LOGS ]/log01");
 		PlayerLoop.TakePlayed();
 		Play.Hold(1, "Use");
 		Assert.Equal("2", Text(Bar + "1/Text"));

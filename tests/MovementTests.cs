@@ -117,11 +117,13 @@ public class MovementTests
 		Assert.True(M.playerMotorSprinting.canSprint);
 	}
 
-	[Fact]
-	public void Sprint_NotWhileCrouching()
+	[Theory]
+	[InlineData("Crouch")]
+	[InlineData("Lean=-1")] // leaning takes control away
+	public void Sprint_NotWhileCrouchingOrWithoutControl(string held)
 	{
 		Play.Load("Level");
-		Play.Hold(50, "Sprint", "Crouch", "Vertical=-1");
+		Play.Hold(50, "Sprint", held, "Vertical=-1");
 		Assert.False(M.playerMotorSprinting.isSprinting);
 		Assert.Equal(1f, M.playerMotorSprinting.staminaLevel);
 	}
@@ -133,7 +135,7 @@ public class MovementTests
 		Play.Hold(60, "Crouch", "Vertical=-1");
 		Assert.Equal(0.5f, P.localScale.y);
 		Assert.Equal(0.5f, P.position.y, 3);
-		Assert.InRange(V.z, -4f, -0.1f);
+		Assert.Equal(-4f, V.z, 3);
 		Play.Frames(2);
 		Assert.Equal(1f, P.localScale.y);
 		Assert.Equal(1f, P.position.y, 3);
@@ -197,7 +199,8 @@ public class MovementTests
 		Assert.Equal(8f, Cam.localEulerAngles.z, 3);
 		Play.Hold(10, "Lean=-1", "Vertical=1");
 		Assert.Equal(0f, P.position.z);
-		Play.Frames(19);
+		// Back over howFastUnLeans (0.3 s), not the 0.4 s of leaning.
+		Play.Frames(15);
 		Assert.False(M.canControl);
 		Play.Frames(1);
 		Assert.True(M.canControl);

@@ -71,7 +71,7 @@ public class PulseTests
 		Assert.True(Hud.Overlay(0) > 0.9f && Hud.Blur > 0.9f);
 		Play.Frames(50);
 		Assert.Equal(0f, Hud.Overlay(0));
-		Assert.Equal(0.4f, Hud.Blur, 3);
+		Assert.Equal(0f, Hud.Blur, 3);
 		Assert.True(Hud.P.healthPulseClass.isAlive);
 	}
 

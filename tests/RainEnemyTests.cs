@@ -104,6 +104,8 @@ public class RainEnemyTests
 		Play.Find("Player").transform.position = new Vector3(0, 1, 0);
 		Play.Frames(20);
 		Assert.False(effects.damageEffect.enemyIsClose);
+		Assert.Equal(0f, Hud.Overlay(1));
+		Assert.Equal(0f, Hud.Blur);
 		Assert.True(Enemy._aiEnemySpawnSystem.isVisible);
 		Play.Frames(10);
 		Assert.False(Enemy._aiEnemySpawnSystem.isVisible);

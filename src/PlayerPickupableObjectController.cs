@@ -53,8 +53,8 @@ public static class PlayerPickupableObjectController
                 }
                 if (Input.GetButtonDown("Use") && puao != null)
                 {
-                    // The log is always added and hidden, with no accept check, and the collider
-                    // needs a LogObject.
+                    // A log with a pickup component is always added and hidden, with no accept
+                    // check, and the collider needs a LogObject.
                     _playerScript.playerInventory.AddLog(collider.GetComponent<LogObject>().logID);
                     puao.SetToActive(false);
                 }

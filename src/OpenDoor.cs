@@ -188,13 +188,11 @@ public class OpenDoor : MonoBehaviour {
     }
 
     /// <summary>
-    /// Someone still inside keeps the door open after another one leaves.
+    /// Staying counts as entering again, so someone still inside keeps the door open after another
+    /// one leaves.
     /// </summary>
     void OnTriggerStay(Collider collider) {
-        if (collider.tag == "Player" || collider.tag == "Enemy") {
-            _openDelta = howLongOpened;
-            this._state = State.Opening;
-        }
+        OnTriggerEnter(collider);
     }
 
     void OnTriggerExit(Collider collider) {

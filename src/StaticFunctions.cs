@@ -18,11 +18,11 @@ public static class StaticFunctions
 	{
 		// Vector3.Angle gives 0 to 180 from forward; mirroring negative x gives 0 to 360, e.g.
 		// (-1,0,0) gives 270.
-		float magnitude = Vector3.Angle(vector, Vector3.forward);
+		float angle = Vector3.Angle(vector, Vector3.forward);
 		if (vector.x < 0)
-			magnitude = 360 - magnitude;
+			angle = 360 - angle;
 		
-		return magnitude;
+		return angle;
 	}
 
 	/// <summary>
@@ -105,9 +105,9 @@ public static class StaticFunctions
 
 		int thousands = number / 1000 % 10;
 		int hundreds = number / 100 % 10;
-		int dozens = number / 10 % 10;
+		int tens = number / 10 % 10;
 		int units = number % 10;
-		if (thousands == hundreds && hundreds == dozens && dozens == units)
+		if (thousands == hundreds && hundreds == tens && tens == units)
 			return false;
 
 		return true;

@@ -97,9 +97,9 @@ public class ObjectSwinging : MonoBehaviour
 		Vector3 vec = this.transform.localPosition;
 
 		//pionowo
-		float th = _playerMotor.playerMotorSprinting.isSprinting ? sprintSwinging.howHighVertical : (_playerMotor.playerMotorCrouching.isCrouching ? crouchSwinging.howHighVertical : walkSwinging.howHighVertical);
+		float howHighVertical = _playerMotor.playerMotorSprinting.isSprinting ? sprintSwinging.howHighVertical : (_playerMotor.playerMotorCrouching.isCrouching ? crouchSwinging.howHighVertical : walkSwinging.howHighVertical);
 		// The vertical offset follows the step phase, plus the idle curve.
-		vec.y = _startPos.y + (_swingLeft ? 1f : -1f) * VerticalSwinging.Evaluate(_vertDelta) * th + IdleSwinging.Evaluate(_standingDelta) * standingSwinging.howHighVertical;
+		vec.y = _startPos.y + (_swingLeft ? 1f : -1f) * VerticalSwinging.Evaluate(_vertDelta) * howHighVertical + IdleSwinging.Evaluate(_standingDelta) * standingSwinging.howHighVertical;
 
 		//poziomo
 		vec.x = _startPos.x + (_swingLeft ? 1f : -1f) * HorizontalSwinging.Evaluate(_vertDelta) * (_playerMotor.playerMotorSprinting.isSprinting ? sprintSwinging.howWideHorizontal : walkSwinging.howWideHorizontal);

@@ -41,16 +41,16 @@ public class OpenDoorScript : MonoBehaviour {
 			_state = State.Opened;
 		}
 
-		Vector3 v3 = Vector3.zero;
+		Vector3 translation = Vector3.zero;
 		switch (whichWay) {
-			case WhichWay.Left: v3.x = -speed; break;
-			case WhichWay.Right: v3.x = speed; break;
-			case WhichWay.Down: v3.y = -speed; break;
-			case WhichWay.Up: v3.y = speed; break;
+			case WhichWay.Left: translation.x = -speed; break;
+			case WhichWay.Right: translation.x = speed; break;
+			case WhichWay.Down: translation.y = -speed; break;
+			case WhichWay.Up: translation.y = speed; break;
 		}
 
 		for (int i = 0; i < transform.childCount; ++i) {
-			transform.GetChild(i).position += v3;
+			transform.GetChild(i).position += translation;
 		}
 	}
 
@@ -67,16 +67,16 @@ public class OpenDoorScript : MonoBehaviour {
 			_state = State.Closed;
 		}
 	
-		Vector3 v3 = Vector3.zero;
+		Vector3 translation = Vector3.zero;
 		switch (whichWay) {
-			case WhichWay.Left: v3.x = speed; break;
-			case WhichWay.Right: v3.x = -speed; break;
-			case WhichWay.Down: v3.y = speed; break;
-			case WhichWay.Up: v3.y = -speed; break;
+			case WhichWay.Left: translation.x = speed; break;
+			case WhichWay.Right: translation.x = -speed; break;
+			case WhichWay.Down: translation.y = speed; break;
+			case WhichWay.Up: translation.y = -speed; break;
 		}
 		
 		for (int i = 0; i < transform.childCount; ++i) {
-			transform.GetChild(i).position += v3;
+			transform.GetChild(i).position += translation;
 		}
 	}
 

@@ -339,7 +339,7 @@ public class TorchScript : MonoBehaviour
             return 1f;
         }
 
-        float rotVel = 1f;
+        float multiplier = 1f;
 
         if(isInMagneticField == false)
         {
@@ -348,7 +348,7 @@ public class TorchScript : MonoBehaviour
             {
                 torchInMagneticField.deltaEffectIntensity = 1f;
             }
-            rotVel = torchInMagneticField.deltaEffectIntensity;
+            multiplier = torchInMagneticField.deltaEffectIntensity;
         }
         else
         {
@@ -360,7 +360,7 @@ public class TorchScript : MonoBehaviour
 
             if (torchInMagneticField.blinkOn == false)
             {
-                rotVel = torchInMagneticField.deltaEffectIntensity;
+                multiplier = torchInMagneticField.deltaEffectIntensity;
 
                 if (torchInMagneticField.deltaBetweenBlinks > 0)
                 {
@@ -377,7 +377,7 @@ public class TorchScript : MonoBehaviour
             else
             {
                 // Light is fully off during a blackout.
-                rotVel = 0;
+                multiplier = 0;
 
                 if (torchInMagneticField.deltaBlink > 0)
                 {
@@ -393,7 +393,7 @@ public class TorchScript : MonoBehaviour
             }
         }
 
-        return rotVel;
+        return multiplier;
     }
 
 	public void ReloadBattery()

@@ -37,9 +37,9 @@ public class LogClass
 			{
 				if (unsorted[i].CompareTo(unsorted[j]) > 0)
 				{
-					string deleteMe = unsorted[i];
+					string swap = unsorted[i];
 					unsorted[i] = unsorted[j];
-					unsorted[j] = deleteMe;
+					unsorted[j] = swap;
 					// Restarts the scan after each swap; setting i to 0 skips resorting the first
 					// element against the rest but Array.Sort in GetLogsSubjects orders the final
 					// output anyway.
@@ -83,9 +83,9 @@ public class LogClass
 		string path = "[ LOGS ]/" + ID;
 		
 		
-		TextAsset sr = Resources.Load(path) as TextAsset;
+		TextAsset textAsset = Resources.Load(path) as TextAsset;
 		
-		string text = sr.text;
+		string text = textAsset.text;
 		int firstLineEnd = text.IndexOf('\n');
 		currentSubject = text.Substring(0, firstLineEnd);
 		currentBody = text.Substring(firstLineEnd + 1);
@@ -96,9 +96,9 @@ public class LogClass
 		string path = "[ LOGS ]/" + ID;
 
 		
-		TextAsset sr = Resources.Load(path) as TextAsset;
+		TextAsset textAsset = Resources.Load(path) as TextAsset;
 
-		string text = sr.text;
+		string text = textAsset.text;
 		int firstLineEnd = text.IndexOf('\n');
 		// A text with no newline gives IndexOf -1 and Substring throws.
 		return text.Substring(0, firstLineEnd);

@@ -24,15 +24,15 @@ public class SwitchAnimationScript : MonoBehaviour {
 
         if (startAnimationClip != null) {
             // Clips are registered under fixed names that the play calls below look up.
-            _animation.AddClip(startAnimationClip as AnimationClip, "startAnim");
+            _animation.AddClip(startAnimationClip, "startAnim");
         }
 
         if (isLoopable && loopableAnimationClip != null) {
-            _animation.AddClip(loopableAnimationClip as AnimationClip, "loopAnim");
+            _animation.AddClip(loopableAnimationClip, "loopAnim");
         }
 
         if (switchable && endAnimationClip != null) {
-            _animation.AddClip(endAnimationClip as AnimationClip, "endAnim");
+            _animation.AddClip(endAnimationClip, "endAnim");
         }
 
     }

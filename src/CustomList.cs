@@ -106,10 +106,8 @@ public class CustomList<T>
 		{
 			if (root.value.Equals(value))
 			{
-				Node<T> deleteMe = root;
 				root = null;
 				top = null;
-				deleteMe = null;
 				Length--;
 
 				return true;

@@ -27,10 +27,8 @@ public class GameObjectList : CustomList<GameObject>
 		{
 			if (root.value.GetComponent<IDScript>().ID == ID)
 			{
-				Node<GameObject> deleteMe = root;
 				root = null;
 				top = null;
-				deleteMe = null;
 				Length--;
 
 				return true;

@@ -21,8 +21,8 @@ public class MagneticField : MonoBehaviour {
 			{
 				// With a probability of 30, a roll in 0..100 shows the field about 30 times in
 				// 100.
-				float randomItemCount = Random.Range(0f, 100f);
-				if(randomItemCount <= StaticVariables.magneticFieldProbability)
+				float roll = Random.Range(0f, 100f);
+				if(roll <= StaticVariables.magneticFieldProbability)
 				{
 					_hasToActivate = true;
 				}

@@ -41,11 +41,11 @@ public class SpawnBatteriesScript : MonoBehaviour {
 		while(iter>0)
 		{
 
-			int randomItemCount = Random.Range(0, 10);
+			int roll = Random.Range(0, 10);
 
 			// Only enabled colliders count, so an object is never hidden twice; the loop never
 			// ends if too few are enabled.
-			if(randomItemCount < 1 && gos[index].GetComponent<Collider>().enabled)
+			if(roll < 1 && gos[index].GetComponent<Collider>().enabled)
 			{
 				PickUpAbleObject pao = gos[index].GetComponent<PickUpAbleObject>();
 				pao.SetToActive(false);

@@ -47,17 +47,17 @@ public class AISpawnSystem
 		allNodes = null;
 		allNodes = gameObjectList.ListToArray();
 		gameObjectList.Clear();
-		GameObject closestPlayerNode = allNodes[0];
+		GameObject furthestPlayerNode = allNodes[0];
 		// Starting at 0 means any node at a positive distance replaces allNodes[0]; on a tie the
 		// first one is kept.
-		float distancesForClosestPlayerNode = 0;
+		float distanceOfFurthestPlayerNode = 0;
 		foreach (GameObject node in allNodes) {
-			if ((node.transform.position - playerPosition).magnitude > distancesForClosestPlayerNode) {
-				closestPlayerNode = node;
-				distancesForClosestPlayerNode = (node.transform.position - playerPosition).magnitude;
+			if ((node.transform.position - playerPosition).magnitude > distanceOfFurthestPlayerNode) {
+				furthestPlayerNode = node;
+				distanceOfFurthestPlayerNode = (node.transform.position - playerPosition).magnitude;
 			}
 		}
-		return closestPlayerNode;
+		return furthestPlayerNode;
     }
 
     public bool FixedUpdate(AIMovement aiMovement)

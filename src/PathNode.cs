@@ -213,20 +213,20 @@ public class PathNode : MonoBehaviour
         //setup for the loop
         GameObject winner = _availablePathNodes[0];
         // This is always zero, so any qualifying neighbour at a positive distance wins.
-        float furthestPosition = (this.transform.position - this.gameObject.transform.position).magnitude;
+        float furthestDistance = (this.transform.position - this.gameObject.transform.position).magnitude;
 
         //go through all pathnodes (which are located within line of sight)
         foreach (GameObject pathNode in _availablePathNodes)
         {
             RaycastHit rayHit;
-            float currentPosition = (this.gameObject.transform.position - pathNode.transform.position).magnitude;
+            float currentDistance = (this.gameObject.transform.position - pathNode.transform.position).magnitude;
             //see if the player is hidden from the pathnode
             if (Physics.Raycast(pathNode.transform.position, playerPosition - pathNode.transform.position, out rayHit))
             {
-                if (rayHit.collider.tag != "Player" && currentPosition > furthestPosition)
+                if (rayHit.collider.tag != "Player" && currentDistance > furthestDistance)
                 {
                     winner = pathNode;
-                    furthestPosition = currentPosition;
+                    furthestDistance = currentDistance;
                 }
             }
         }
